@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds a single static instance that has no data.
+/// </summary>
+public class TileEnum
+	{
+		
+		public static TileEnum PalmTree = new TileEnum();
+	}

@@ -1,0 +1,238 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+public class Util : MonoBehaviour
+{
+	private const string Path = "/data.dat";
+
+	private static int layerMask;
+
+	public static Vector3 DUMMY_VECTOR = new Vector3(-10000f, 0f, 0f);
+
+	/// <summary>
+	/// 256 is bit 8, so the inverted mask hits every layer except layer 8.
+	/// </summary>
+	public static void SetIgnoreLayer()
+	{
+		layerMask = 256;
+		layerMask = ~layerMask;
+	}
+
+	public static int GetIgnoreLayer()
+	{
+		return layerMask;
+	}
+
+	public static void SetResultLabel(string val)
+	{
+		GameObject gameObject = GameObject.Find("lblResultbtn");
+		if (gameObject != null)
+		{
+			UILabel component = gameObject.GetComponent<UILabel>();
+			component.text += val;
+		}
+	}
+
+	public static void SetGoldLabels(string val)
+	{
+		GameObject[] array = GameObject.FindGameObjectsWithTag("GoldBar");
+		GameObject[] array2 = array;
+		foreach (GameObject gameObject in array2)
+		{
+			GoldBar component = gameObject.GetComponent<GoldBar>();
+			component.lblGold.text = val;
+		}
+	}
+
+	public static void HidePopups()
+	{
+		GameObject[] array = GameObject.FindGameObjectsWithTag("Popup");
+		if (array != null)
+		{
+			DestroyGameObjects(array);
+		}
+	}
+
+	/// <summary>
+	/// Each level adds half the base price, with integer division: level 3 at 100 gives 100 + 150 =
+	/// 250.
+	/// </summary>
+	public static int CalculatePrice(int level, int price)
+	{
+		if (level < 1)
+		{
+			return price;
+		}
+		return price + level * price / 2;
+	}
+
+	/// <summary>
+	/// Unparsable or null input yields 0 instead of throwing.
+	/// </summary>
+	public static int ToInt(string o)
+	{
+		int result = 0;
+		int.TryParse(o, out result);
+		return result;
+	}
+
+	/// <summary>
+	/// Loads Resources/Levels/{campaign}/level-{level} as a text asset.
+	/// </summary>
+	public static List<Tile> getLevel(int level, string campaign)
+	{
+		string path = string.Format("Levels/{0}/level-{1}", campaign, level);
+		string s = readFile(path);
+		return getTileFromString(s);
+	}
+
+	/// <summary>
+	/// Returns null for null or invalid JSON; entries lacking x, y or t are dropped, and r is
+	/// optional.
+	/// </summary>
+	public static List<Tile> getTileFromString(string s)
+	{
+		if (s == null)
+		{
+			return null;
+		}
+		List<Tile> list = null;
+		List<object> list2 = null;
+		try
+		{
+			list2 = (List<object>)MiniJSON.Json.Deserialize(s);
+		}
+		catch
+		{
+			return null;
+		}
+		if (list2 != null)
+		{
+			list = new List<Tile>();
+			// The foreach casts each element, so a non-object entry throws rather than being
+			// skipped by the check below.
+			foreach (Dictionary<string, object> item in list2)
+			{
+				Tile tile = new Tile();
+				if (item is Dictionary<string, object>)
+				{
+					Dictionary<string, object> dictionary = item;
+					try
+					{
+						tile.x = ToInt(dictionary["x"].ToString());
+						tile.y = ToInt(dictionary["y"].ToString());
+						tile.type = dictionary["t"].ToString();
+						if (dictionary.ContainsKey("r"))
+						{
+							tile.r = ToInt(dictionary["r"].ToString());
+						}
+						list.Add(tile);
+					}
+					catch
+					{
+					}
+				}
+			}
+		}
+		return list;
+	}
+
+	/// <summary>
+	/// Lines are joined with no separator, so the JSON must not depend on line breaks; null when
+	/// the asset is missing.
+	/// </summary>
+	public static string readFile(string path)
+	{
+		if (path == null)
+		{
+			return null;
+		}
+		StringReader stringReader = null;
+		string text = null;
+		try
+		{
+			TextAsset textAsset = (TextAsset)Resources.Load(path, typeof(TextAsset));
+			if (textAsset == null)
+			{
+				Debug.Log(path + " not found");
+				return null;
+			}
+			stringReader = new StringReader(textAsset.text);
+			if (stringReader == null)
+			{
+				Debug.Log(path + " not found or not readable");
+			}
+			else
+			{
+				string text2;
+				for (text2 = null; (text2 = stringReader.ReadLine()) != null; text += text2)
+				{
+				}
+			}
+		}
+		catch
+		{
+			Debug.Log("Cant read file at " + path);
+		}
+		return text;
+	}
+
+	public static void MoveToLayer(Transform root, int layer)
+	{
+		root.gameObject.layer = layer;
+		foreach (Transform item in root)
+		{
+			MoveToLayer(item, layer);
+		}
+	}
+
+	public static void DestroyChildren(Transform t)
+	{
+		if (t != null)
+		{
+			// Destroy is deferred to the end of the frame, so the children can be iterated while
+			// they are being removed.
+			foreach (Transform item in t)
+			{
+				Object.Destroy(item.gameObject);
+			}
+		}
+	}
+
+	public static void DestroyGameObjects(GameObject[] array)
+	{
+		GameObject[] array2 = array;
+		foreach (GameObject obj in array2)
+		{
+			Object.Destroy(obj);
+		}
+	}
+
+	public static void SaveBinary()
+	{
+		string path = Application.persistentDataPath + "/data.dat";
+		FileStream fileStream = File.Create(path);
+		BinaryWriter binaryWriter = new BinaryWriter(fileStream);
+		binaryWriter.Write("test");
+		binaryWriter.Flush();
+		fileStream.Close();
+	}
+
+	public static void LoadBinary()
+	{
+		if (File.Exists(Application.persistentDataPath + "/data.dat"))
+		{
+			FileStream fileStream = File.Open(Application.persistentDataPath + "/data.dat", FileMode.Open);
+			BinaryReader binaryReader = new BinaryReader(fileStream);
+			string text = binaryReader.ReadString();
+			Debug.Log("s:" + text);
+			fileStream.Close();
+		}
+	}
+
+	public static Session GetSession()
+	{
+		return Session.mInst;
+	}
+}
