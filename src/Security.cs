@@ -47,7 +47,7 @@ public static class Security
 		MemoryStream memoryStream = new MemoryStream (cipherTextBytes);
 		CryptoStream cryptoStream = new CryptoStream (memoryStream, decryptor, CryptoStreamMode.Read);
 		byte[] plainTextBytes = new byte[cipherTextBytes.Length];
-		int decryptedByteCount = cryptoStream.Read (plainTextBytes, 0, plainTextBytes.Length);
+		int decryptedByteCount = cryptoStream.ReadAtLeast (plainTextBytes, plainTextBytes.Length, false);
 		memoryStream.Close ();
 		cryptoStream.Close ();
 		return System.Text.Encoding.UTF8.GetString (plainTextBytes, 0, decryptedByteCount);

@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts a scene as the example does and hands it the user's commands.
+/// </summary>
+static class Play
+{
+	static bool registered;
+
+	public static void Start(string scene)
+	{
+		if (!registered) {
+			Scenes.Register();
+			registered = true;
+		}
+		Engine.Reset();
+		SinglePlayer.numOfEnemies = SinglePlayer.numOfFires = SinglePlayer.numOfHits = SinglePlayer.numOfDestroyedEnemies = 0;
+		Program.Start(scene);
+	}
+
+	public static string Run(params string[] lines)
+	{
+		StringWriter output = new StringWriter();
+		foreach (string line in lines) Program.Run(line, output);
+		return output.ToString();
+	}
+
+	public static GameObject Find(string name) { return GameObject.Find(name); }
+
+	public static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+
+	public static string Text(string name) { return Get<UILabel>(name).text; }
+
+	/// <summary>From the main menu, Island level n picked as its button does, and the loading fade over.</summary>
+	public static SinglePlayer Level(int n)
+	{
+		Start("main-menu-ngui");
+		return Load(n);
+	}
+
+	public static SinglePlayer Load(int n)
+	{
+		Run("click Play", "click Island");
+		Get<NGUIController>("UI Root").LoadLevelClick(n.ToString());
+		Engine.Frames(40);
+		return Get<SinglePlayer>("UI Root (2D)");
+	}
+
+	/// <summary>What the scripts log while the action runs.</summary>
+	public static string Log(Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try {
+			action();
+		} finally {
+			Console.SetOut(console);
+		}
+		return log.ToString();
+	}
+}
