@@ -21,6 +21,7 @@ namespace UnityEngine
 		static string pendingLevel;
 		static AsyncOperation pendingOperation;
 		internal static bool building;
+		internal static int frameCount;
 		internal static bool buildingAsset;
 
 		public static bool quit;
@@ -84,6 +85,7 @@ namespace UnityEngine
 		/// <summary>One frame: Start, Update, physics and FixedUpdate, OnGUI, the coroutines, then the destroys and a scene load.</summary>
 		public static void Frame()
 		{
+			frameCount++;
 			Time.unscaledDeltaTime = Time.fixedDeltaTime;
 			Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
 			Time.time += Time.deltaTime;
@@ -105,7 +107,7 @@ namespace UnityEngine
 			typed = null;
 			foreach (Coroutine c in coroutines.ToList()) {
 				if (c.owner.destroyed || !c.owner.gameObject.live) coroutines.Remove(c);
-				else c.Step();
+				else if (c.readyFrame <= frameCount) c.Step();
 			}
 			EndFrame();
 			keysDown.Clear();
@@ -519,6 +521,7 @@ namespace UnityEngine
 	{
 		internal readonly MonoBehaviour owner;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal int readyFrame;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
@@ -536,6 +539,7 @@ namespace UnityEngine
 						continue;
 					}
 					if (top.Current is IEnumerator) stack.Push((IEnumerator)top.Current);
+					readyFrame = Engine.frameCount + 1;
 					return;
 				}
 			} catch (Exception e) {

@@ -11,7 +11,8 @@ static class Play
 {
 	static bool registered;
 
-	public static void Start(string scene)
+	/// <summary>No scene: the prefabs are registered and every object is gone.</summary>
+	public static void Empty()
 	{
 		if (!registered) {
 			Scenes.Register();
@@ -19,6 +20,11 @@ static class Play
 		}
 		Engine.Reset();
 		SinglePlayer.numOfEnemies = SinglePlayer.numOfFires = SinglePlayer.numOfHits = SinglePlayer.numOfDestroyedEnemies = 0;
+	}
+
+	public static void Start(string scene)
+	{
+		Empty();
 		Program.Start(scene);
 	}
 

@@ -65,4 +65,24 @@ public class SaveTests
 		Assert.Equal("", Play.Run("click Play", "click Parking Lot"));
 		Assert.Equal("Parking Lot", Session.mInst.SelectedCampaign);
 	}
+
+	[Fact]
+	public void AnUnreadableInventoryFallsBackToTheFirstGun()
+	{
+		Play.Start("main-menu-ngui");
+		PlayerPrefs.SetString("a", "not the saved map");
+		Assert.Equal(1, SaveUtil.getEntityMap()["1"]);
+		Assert.Single(SaveUtil.getEntityMap());
+	}
+
+	[Fact]
+	public void LevelDataDropsIncompleteEntriesAndRefusesAnythingButAList()
+	{
+		System.Collections.Generic.List<Tile> tiles = Util.getTileFromString("[{\"x\":1,\"y\":2,\"t\":\"Palm\"},{\"x\":3,\"t\":\"Rock\"},{\"x\":4,\"y\":5,\"t\":\"Tir\",\"r\":90}]");
+		Assert.Equal(new[] { "Palm", "Tir" }, tiles.ConvertAll(t => t.type));
+		Assert.Equal(-1, tiles[0].r);
+		Assert.Equal(90, tiles[1].r);
+		Assert.Null(Util.getTileFromString("{\"x\":1}"));
+		Assert.Null(Util.getLevel(99, "Island"));
+	}
 }
