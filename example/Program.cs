@@ -98,15 +98,16 @@ public static class Program
 
 	static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
-	/// <summary>The scene, each active label's text and each shown sprite by object name, the text field and the clipboard.</summary>
+	/// <summary>The scene, each active label's text and each shown sprite by parent and object name, the text field and the clipboard.</summary>
 	static void Show(TextWriter output)
 	{
 		output.WriteLine("scene: " + Application.loadedLevelName);
 		foreach (GameObject go in Engine.Objects) {
 			UILabel label = go.GetComponent<UILabel>();
 			UISprite sprite = go.GetComponent<UISprite>();
-			if (label != null && label.enabled) output.WriteLine("label " + go.name + ": " + label.text);
-			if (sprite != null && sprite.enabled) output.WriteLine("sprite " + go.name + ": " + sprite.spriteName);
+			string name = (go.transform.parent != null ? go.transform.parent.name + "/" : "") + go.name;
+			if (label != null && label.enabled) output.WriteLine("label " + name + ": " + label.text);
+			if (sprite != null && sprite.enabled) output.WriteLine("sprite " + name + ": " + sprite.spriteName);
 		}
 		if (Engine.textField != null) output.WriteLine("field: " + Engine.textField);
 		output.WriteLine("clipboard: " + GUIUtility.systemCopyBuffer);

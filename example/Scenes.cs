@@ -131,7 +131,12 @@ public static class Scenes
 			go.AddComponent<Rigidbody>();
 			return go;
 		});
-		GameObject explosion = Engine.Asset(() => Obj("Explosion"));
+		// Debris takes no raycasts, so it never hides the player from an enemy.
+		GameObject explosion = Engine.Asset(() => {
+			GameObject go = Obj("Explosion");
+			go.AddComponent<Renderer>();
+			return go;
+		});
 		foreach (string name in Bullets) {
 			Engine.RegisterPrefab("Bullets/" + name, () => {
 				GameObject go = Solid(name, new Vector3(0.2f, 0.2f, 0.2f));

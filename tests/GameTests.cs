@@ -15,7 +15,7 @@ public class GameTests
 		Console.SetIn(input);
 
 		Assert.Contains("scene: main-menu-ngui", output);
-		Assert.Contains("label lblGold: 0", output);
+		Assert.Contains("label Gold Bar/lblGold: 0", output);
 		Assert.Equal("Main Panel", UIWindow.current.name);
 	}
 
