@@ -15,7 +15,7 @@ public class Gesture
 
 public class EasyJoystick : MonoBehaviour
 {
-	public enum JoystickAnchor { None, LowerLeft, LowerRight }
+	public enum JoystickAnchor { LowerLeft, LowerRight }
 
 	public delegate void JoystickMoveHandler(MovingJoystick move);
 	public delegate void JoystickMoveEndHandler(MovingJoystick move);

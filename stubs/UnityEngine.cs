@@ -607,10 +607,9 @@ namespace UnityEngine
 		}
 
 		public Vector3 lossyScale { get { return parent_ == null ? localScale : Vector3.Scale(parent_.lossyScale, localScale); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -1006,8 +1005,6 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		public Vector3(float x, float y) : this(x, y, 0f) { }
-
 		public float this[int i] { get { return i == 0 ? x : i == 1 ? y : z; } }
 
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
@@ -1196,9 +1193,8 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random random = new System.Random();
+		static readonly System.Random random = new System.Random();
 
-		public static void InitState(int seed) { random = new System.Random(seed); }
 		public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
 		public static int Range(int min, int max) { return max > min ? random.Next(min, max) : min; }
 	}

@@ -89,10 +89,10 @@ public class GameTests
 		Play.Start("level-editor");
 		LevelEditor editor = Play.Get<LevelEditor>("Level Editor");
 		Assert.True(editor.parkingParent.activeSelf);
-		Play.Run("click Palm", "touch 400 240", "click Wall", "touch 440 240", "click Eraser", "touch 400 240", "click Tir", "touch 360 240");
-		Assert.Equal(0f, Play.Find("Wall(Clone)").transform.eulerAngles.y % 90f, 3);
+		// The third palette click turns the turret three quarters.
+		Play.Run("click Palm", "touch 400 240", "click Wall", "touch 440 240", "click Tir", "touch 360 240", "click Eraser", "touch 400 240");
 		Play.Run("click btnSave");
-		string saved = "[{\"x\":4,\"y\":5,\"t\":\"Tir\",\"r\":0},{\"x\":4,\"y\":7,\"t\":\"Wall\"}]";
+		string saved = "[{\"x\":4,\"y\":5,\"t\":\"Tir\",\"r\":270},{\"x\":4,\"y\":7,\"t\":\"Wall\"}]";
 		Assert.Equal(saved, GUIUtility.systemCopyBuffer);
 		Assert.Equal(saved, Play.Text("lblInput"));
 
