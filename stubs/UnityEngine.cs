@@ -14,7 +14,7 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<Object> destroyQueue = new List<Object>();
@@ -232,7 +232,7 @@ namespace UnityEngine
 
 		static MethodInfo Find(Type type, string method, int count)
 		{
-			string key = type.FullName + "." + method + "/" + count;
+			(Type, string, int) key = (type, method, count);
 			MethodInfo info;
 			if (methods.TryGetValue(key, out info)) return info;
 			for (Type t = type; info == null && t != null && t != typeof(Component); t = t.BaseType) {
