@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// Starts the game on "main-menu-ngui", or on the scene named as the argument, then reads the user's
-/// input from standard input, one command a line, each followed by one frame.
+/// input from standard input, one command a line, each followed by one frame (two when a scene loads).
 /// </summary>
 public static class Program
 {
@@ -88,7 +88,10 @@ public static class Program
 					output.WriteLine("unknown command: " + words[0]);
 					return;
 			}
+			string scene = Application.loadedLevelName;
 			Engine.Frame();
+			// A scene that loads gets its first frame too, so its scripts have started.
+			if (Application.loadedLevelName != scene) Engine.Frame();
 		} catch (Exception e) {
 			output.WriteLine(e.Message);
 		}

@@ -12,7 +12,9 @@ public static class Scenes
 
 	static readonly string[] Weapons = { "tank_gun", "tesla_gun", "machine_gun", "flame_gun", "mortar_gun", "enemy_gun" };
 	static readonly string[] Bullets = { "PlaneRocket", "TeslaRocket", "MachineRocket", "FlameBullet", "BombBullet" };
-	static readonly string[] Blanks = { "Palm", "Wall", "Rock", "Bush", "Mantar", "Kont", "Start", "Enemy", "Enemy2", "Crate Explotion" };
+	static readonly string[] Blanks = { "Palm", "Wall", "Rock", "Bush", "Mantar", "Kont", "Start", "Enemy", "Enemy2" };
+	/// <summary>The UI roots stand here, out of every world ray, as NGUI's own UI space does.</summary>
+	static readonly Vector3 UiSpace = new Vector3(0f, 1000f, 0f);
 	static GameObject popupYesNo, popupOK, attribute, shopRow;
 
 	public static void Register()
@@ -28,8 +30,11 @@ public static class Scenes
 	{
 		GameObject go = new GameObject(name);
 		go.tag = tag;
-		go.layer = layer;
-		if (parent != null) go.transform.parent = parent.transform;
+		go.layer = parent != null && layer == 0 ? parent.layer : layer;
+		if (parent != null) {
+			go.transform.parent = parent.transform;
+			go.transform.localPosition = Vector3.zero;
+		}
 		return go;
 	}
 
@@ -110,8 +115,16 @@ public static class Scenes
 	/// <summary>The scripts size their grid from the ground's renderer; it takes no raycasts.</summary>
 	static GameObject Ground(GameObject parent, Vector3 size)
 	{
-		GameObject go = Obj("Ground", parent);
-		go.AddComponent<Renderer>().size = size;
+		GameObject go = Visual("Ground", parent);
+		go.renderer.size = size;
+		return go;
+	}
+
+	/// <summary>A renderer only: it takes no raycasts.</summary>
+	static GameObject Visual(string name, GameObject parent = null)
+	{
+		GameObject go = Obj(name, parent);
+		go.AddComponent<Renderer>();
 		return go;
 	}
 
@@ -132,11 +145,8 @@ public static class Scenes
 			return go;
 		});
 		// Debris takes no raycasts, so it never hides the player from an enemy.
-		GameObject explosion = Engine.Asset(() => {
-			GameObject go = Obj("Explosion");
-			go.AddComponent<Renderer>();
-			return go;
-		});
+		GameObject explosion = Engine.Asset(() => Visual("Explosion"));
+		Engine.RegisterPrefab("Crate Explotion", () => Visual("Crate Explotion"));
 		foreach (string name in Bullets) {
 			Engine.RegisterPrefab("Bullets/" + name, () => {
 				GameObject go = Solid(name, new Vector3(0.2f, 0.2f, 0.2f));
@@ -178,7 +188,7 @@ public static class Scenes
 			GameObject go = Obj("Crate");
 			go.AddComponent<BoxCollider>();
 			CrateCollision crate = go.AddComponent<CrateCollision>();
-			crate.box = Solid("Box", Vector3.one, go).transform;
+			crate.box = Visual("Box", go).transform;
 			crate.plane = Obj("Plane", go).transform;
 			return go;
 		});
@@ -214,6 +224,9 @@ public static class Scenes
 		Engine.RegisterPrefab("Tank/PlayerTank", () => {
 			GameObject go = Obj("PlayerTank", null, "Player");
 			go.AddComponent<BoxCollider>();
+			// A tank that moves by its transform has a rigidbody without gravity; a ray that meets any
+			// of its colliders, the aura's too, reports the tank.
+			go.AddComponent<Rigidbody>().useGravity = false;
 			go.AddComponent<Health>();
 			HpGui hpGui = go.AddComponent<HpGui>();
 			hpGui.armorBar = Obj("Armor Bar", go);
@@ -236,6 +249,8 @@ public static class Scenes
 			go.AddComponent<Health>();
 			AIPath path = go.AddComponent<AIPath>();
 			BasicEnemyController enemy = go.AddComponent<BasicEnemyController>();
+			enemy.weaponName = "enemy_gun";
+			enemy.bulletName = "PlaneRocket";
 			enemy.headHolder = Obj("Head", go).transform;
 			enemy.headHolder.localPosition = new Vector3(0f, 0.8f, 0f);
 			enemy.tweenPosition = Tween<TweenPosition>(enemy.headHolder.gameObject);
@@ -295,7 +310,8 @@ public static class Scenes
 		session.admob = sessionGO.AddComponent<AdMobPlugin>();
 		Camera();
 
-		GameObject root = Obj("UI Root", null, Constants.NGUIController);
+		GameObject root = Obj("UI Root", null, Constants.NGUIController, Constants.NGUI_LAYER);
+		root.transform.position = UiSpace;
 		NGUIController ngui = root.AddComponent<NGUIController>();
 		MainMenuEditor editor = root.AddComponent<MainMenuEditor>();
 		editor.ngui = ngui;
@@ -403,7 +419,8 @@ public static class Scenes
 		Camera();
 		Obj("A*").AddComponent<AstarPath>();
 		GameObject[] grounds = Grounds();
-		GameObject root = Obj("UI Root (2D)", null, Constants.NGUIController);
+		GameObject root = Obj("UI Root (2D)", null, Constants.NGUIController, Constants.NGUI_LAYER);
+		root.transform.position = UiSpace;
 		SinglePlayer sp = root.AddComponent<SinglePlayer>();
 		sp.islandParent = grounds[0];
 		sp.islandGround = grounds[1];
@@ -455,7 +472,8 @@ public static class Scenes
 	{
 		Camera();
 		GameObject[] grounds = Grounds();
-		GameObject root = Obj("Level Editor", null, Constants.NGUIController);
+		GameObject root = Obj("Level Editor", null, Constants.NGUIController, Constants.NGUI_LAYER);
+		root.transform.position = UiSpace;
 		LevelEditor editor = root.AddComponent<LevelEditor>();
 		root.AddComponent<LevelSelectEditor>();
 		root.AddComponent<BackClickAction>().levelName = "main-menu-ngui";

@@ -177,6 +177,7 @@ public class LevelEditor : MonoBehaviour {
 				Util.MoveToLayer(info.tileGO.transform, IGNORE_RAYCAST_LAYER);
 				
 				info.tile.type = target.type;
+				info.tile.r = target.r;
 			}
 		}
 	}

@@ -54,7 +54,8 @@ public class RadarController : MonoBehaviour {
 	}
 
 	void OnTriggerEnter(Collider other) {
-		if (Constants.PLAYER.Equals(other.gameObject.tag)) {
+		// An invisible tank is taken as no target.
+		if (Constants.PLAYER.Equals(other.gameObject.tag) && !other.GetComponent<TankController>().invisEnabled) {
 			
 			target = other.transform;
 			

@@ -202,6 +202,10 @@ public class SinglePlayer : MonoBehaviour
 		enemyList = new List<GameObject> ();
 
 		currentEnemyCount = 0;
+		numOfDestroyedEnemies = 0;
+		numOfEnemies = 0;
+		numOfFires = 0;
+		numOfHits = 0;
 
 		gameOver = false;
 

@@ -9,7 +9,8 @@ public class TurretRadar : MonoBehaviour {
 	/// it does nothing.
 	/// </summary>
 	void OnTriggerEnter(Collider other) {
-		if (Constants.PLAYER.Equals(other.gameObject.tag)) {
+		// An invisible tank is taken as no target.
+		if (Constants.PLAYER.Equals(other.gameObject.tag) && !other.GetComponent<TankController>().invisEnabled) {
 			if (controller != null) {
 				controller.target = other.gameObject.transform;
 				controller.goUp();

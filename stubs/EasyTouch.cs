@@ -26,10 +26,11 @@ public class EasyJoystick : MonoBehaviour
 	public Vector2 JoystickTouch;
 	public JoystickAnchor JoyAnchor = JoystickAnchor.LowerLeft;
 
-	/// <summary>The thumb held at axis, or let go with end; an inactive or disabled joystick says nothing.</summary>
+	/// <summary>The thumb held at axis, or let go with end; a thumb at the centre is let go. An inactive or disabled joystick says nothing.</summary>
 	public void Push(Vector2 axis, bool end)
 	{
 		if (!enable || !gameObject.activeInHierarchy) return;
+		end = end || (axis.x == 0f && axis.y == 0f);
 		JoystickTouch = end ? Vector2.zero : axis;
 		MovingJoystick move = new MovingJoystick { joystickAxis = JoystickTouch };
 		if (end && On_JoystickMoveEnd != null) On_JoystickMoveEnd(move);

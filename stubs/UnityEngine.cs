@@ -22,6 +22,8 @@ namespace UnityEngine
 		static AsyncOperation pendingOperation;
 		internal static bool building;
 		internal static int frameCount;
+		/// <summary>The game time kept exact, so that waits under a tiny time scale still end.</summary>
+		internal static double time;
 		internal static bool buildingAsset;
 
 		public static bool quit;
@@ -68,6 +70,7 @@ namespace UnityEngine
 			GUIUtility.systemCopyBuffer = string.Empty;
 			Time.timeScale = 1f;
 			Time.time = 0f;
+			time = 0d;
 			Application.loadedLevelName = null;
 		}
 
@@ -88,7 +91,8 @@ namespace UnityEngine
 			frameCount++;
 			Time.unscaledDeltaTime = Time.fixedDeltaTime;
 			Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
-			Time.time += Time.deltaTime;
+			time += (double)Time.fixedDeltaTime * Time.timeScale;
+			Time.time = (float)time;
 			List<Behaviour> live = objects.Where(o => o.live).SelectMany(o => o.components.OfType<Behaviour>()).ToList();
 			foreach (Behaviour b in live) {
 				if (!b.started && b.Runs) {
@@ -107,7 +111,7 @@ namespace UnityEngine
 			typed = null;
 			foreach (Coroutine c in coroutines.ToList()) {
 				if (c.owner.destroyed || !c.owner.gameObject.live) coroutines.Remove(c);
-				else if (c.readyFrame <= frameCount) c.Step();
+				else if (c.readyFrame <= frameCount && c.readyTime <= time) c.Step();
 			}
 			EndFrame();
 			keysDown.Clear();
@@ -205,12 +209,28 @@ namespace UnityEngine
 			if (c is Behaviour && ((Behaviour)c).enabled && !c.destroyed) Call(c, "OnEnable");
 		}
 
-		/// <summary>Physics report: b's collider enters or leaves a's trigger; both sides are told.</summary>
+		/// <summary>
+		/// Physics report: b's collider enters or leaves a's; both sides are told, of a trigger if
+		/// either is one, else of a collision with one contact where the two meet. A disabled
+		/// collider or an inactive object reports nothing.
+		/// </summary>
 		public static void Trigger(GameObject a, GameObject b, bool enter)
 		{
-			string message = enter ? "OnTriggerEnter" : "OnTriggerExit";
-			foreach (Component c in a.components.ToList()) Call(c, message, b.collider);
-			foreach (Component c in b.components.ToList()) Call(c, message, a.collider);
+			Collider ca = a.collider, cb = b.collider;
+			if (!a.live || !b.live || ca == null || cb == null || !ca.enabled || !cb.enabled) return;
+			if (ca.isTrigger || cb.isTrigger) {
+				string message = enter ? "OnTriggerEnter" : "OnTriggerExit";
+				foreach (Component c in a.components.ToList()) Call(c, message, cb);
+				foreach (Component c in b.components.ToList()) Call(c, message, ca);
+				return;
+			}
+			Bounds p = ca.bounds, q = cb.bounds;
+			float[] meet = new float[3];
+			for (int i = 0; i < 3; i++) meet[i] = (Mathf.Max(p.min[i], q.min[i]) + Mathf.Min(p.max[i], q.max[i])) / 2f;
+			ContactPoint[] contacts = { new ContactPoint { point = new Vector3(meet[0], meet[1], meet[2]) } };
+			string collision = enter ? "OnCollisionEnter" : "OnCollisionExit";
+			foreach (Component c in a.components.ToList()) Call(c, collision, new Collision { gameObject = b, contacts = contacts });
+			foreach (Component c in b.components.ToList()) Call(c, collision, new Collision { gameObject = a, contacts = contacts });
 		}
 
 		/// <summary>Calls a script's method by name, private ones too; an exception is logged, as the engine does.</summary>
@@ -507,7 +527,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		/// <summary>Runs the routine to its first yield now; each later step comes one frame after the last.</summary>
+		/// <summary>Runs the routine to its first yield now; each later step comes on a later frame, once any wait is over.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			Coroutine c = new Coroutine(this, routine);
@@ -522,6 +542,7 @@ namespace UnityEngine
 		internal readonly MonoBehaviour owner;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal int readyFrame;
+		internal double readyTime;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
@@ -540,6 +561,8 @@ namespace UnityEngine
 					}
 					if (top.Current is IEnumerator) stack.Push((IEnumerator)top.Current);
 					readyFrame = Engine.frameCount + 1;
+					WaitForSeconds wait = top.Current as WaitForSeconds;
+					readyTime = wait != null ? Engine.time + wait.seconds : 0d;
 					return;
 				}
 			} catch (Exception e) {
@@ -550,9 +573,11 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>Resumes on the first frame at or after that many seconds of scaled game time, and never sooner than the next frame.</summary>
 	public class WaitForSeconds
 	{
-		public WaitForSeconds(float seconds) { }
+		internal readonly float seconds;
+		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
 	public class AsyncOperation
@@ -832,7 +857,15 @@ namespace UnityEngine
 		public Collider collider;
 		public Vector3 point;
 		public float distance;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
+		/// <summary>As in Unity, the transform of the rigidbody the collider belongs to, else the collider's own.</summary>
+		public Transform transform {
+			get {
+				for (Transform t = collider != null ? collider.transform : null; t != null; t = t.parent) {
+					if (t.GetComponent<Rigidbody>() != null) return t;
+				}
+				return collider != null ? collider.transform : null;
+			}
+		}
 	}
 
 	public static class Physics

@@ -52,9 +52,11 @@ public class CombatTests
 		Play.Run("touch 600 240");
 		GameObject own = Play.Find("PlaneRocket(Clone)");
 		Engine.Trigger(own, aura, true);
-		GameObject enemy = Play.Find("BasicEnemy(Clone)");
-		enemy.GetComponent<BasicEnemyController>().weapon.Fire(enemy, player.transform.position, Quaternion.identity);
+		// The enemy at (2, 1) sees the tank through its aura and fires.
+		player.transform.position = new Vector3(-1f, 0.33f, 1f);
+		Play.Run("enter Radar PlayerTank(Clone)", "frames 2");
 		GameObject other = Engine.Objects.Last(o => o.name == "PlaneRocket(Clone)");
+		Assert.Same(Play.Find("BasicEnemy(Clone)"), other.GetComponent<BulletCollision>().initiatorGO);
 		Engine.Trigger(other, aura, true);
 		Engine.Frame();
 		Assert.True(own);
@@ -92,7 +94,7 @@ public class CombatTests
 		Assert.Null(Play.Find("PlaneRocket(Clone)"));
 
 		player.position = new Vector3(-1f, 0.33f, 1f);
-		Play.Run("frames 5");
+		Play.Run("frames 12");
 		BulletCollision rocket = Play.Get<BulletCollision>("PlaneRocket(Clone)");
 		Assert.Same(enemy, rocket.initiatorGO);
 		Assert.Equal(55, rocket.damage);
@@ -103,6 +105,47 @@ public class CombatTests
 		Object.Instantiate(Resources.Load("Wall"), new Vector3(-3.5f, 0f, 2f), Quaternion.identity);
 		Play.Run("enter Radar PlayerTank(Clone)", "frames 2");
 		Assert.Same(Play.Find("BasicEnemy(Clone)"), Play.Get<BulletCollision>("BombBullet(Clone)").initiatorGO);
+	}
+
+	[Fact]
+	public void ABrokenCrateBreaksOnceAndItsDebrisHidesNoTank()
+	{
+		Play.Level(1);
+		// A crate between the enemy at (2, 1) and the tank.
+		Play.Find("PlayerTank(Clone)").transform.position = new Vector3(-1f, 0.33f, 1f);
+		Object.Instantiate(Resources.Load("Crate"), new Vector3(0.5f, 0.33f, 1f), Quaternion.identity);
+		Play.Run("enter Radar PlayerTank(Clone)", "frames 12");
+		Assert.Null(Play.Find("PlaneRocket(Clone)"));
+
+		Play.Run("touch 600 240", "enter Crate(Clone) PlaneRocket(Clone)", "frames 12");
+		GameObject rocket = Play.Find("PlaneRocket(Clone)");
+		Assert.Same(Play.Find("BasicEnemy(Clone)"), rocket.GetComponent<BulletCollision>().initiatorGO);
+		Play.Run("enter Crate(Clone) PlaneRocket(Clone)");
+		Assert.True(rocket);
+		Assert.Single(Engine.Objects, o => o.name == "Crate Explotion(Clone)");
+	}
+
+	[Fact]
+	public void AnInvisibleTankIsNoTargetForEnemiesMortarsOrTurrets()
+	{
+		Play.Start("main-menu-ngui");
+		Session.mInst.saveEntity("14", 1);
+		Session.mInst.SelectedItem1 = "14";
+		Play.Load(1);
+		Play.Find("PlayerTank(Clone)").transform.position = new Vector3(-1f, 0.33f, 1f);
+		Play.Run("enter Radar PlayerTank(Clone)", "frames 12");
+		Assert.Null(Play.Find("PlaneRocket(Clone)"));
+
+		Play.Run("click btnMainMenu");
+		Play.Load(5);
+		Play.Run("enter Radar PlayerTank(Clone)", "frames 12");
+		Assert.Null(Play.Find("BombBullet(Clone)"));
+
+		Play.Run("click btnMainMenu");
+		Play.Load(3);
+		Play.Find("PlayerTank(Clone)").transform.position = new Vector3(5f, 0.33f, 3f);
+		Play.Run("enter TurretRadar PlayerTank(Clone)", "frames 60");
+		Assert.Null(Play.Find("PlaneRocket(Clone)"));
 	}
 
 	[Fact]

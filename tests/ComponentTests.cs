@@ -24,14 +24,16 @@ public class ComponentTests
 	public void AnimationDelayStopsTheAnimationThenPlaysItAfterTheWait()
 	{
 		Play.Empty();
-		GameObject go = new GameObject("animated");
-		Animation animation = go.AddComponent<Animation>();
-		animation.Play();
-		go.AddComponent<AnimationDelay>();
-		Engine.Frame();
-		Assert.False(animation.isPlaying);
-		Engine.Frame();
-		Assert.True(animation.isPlaying);
+		Animation[] animations = Enumerable.Range(0, 40).Select(i => {
+			GameObject go = new GameObject("animated");
+			go.AddComponent<Animation>().Play();
+			go.AddComponent<AnimationDelay>();
+			return go.animation;
+		}).ToArray();
+		Engine.Frames(2);
+		Assert.Contains(animations, a => !a.isPlaying);
+		Engine.Frames(100);
+		Assert.All(animations, a => Assert.True(a.isPlaying));
 	}
 
 	[Fact]
@@ -100,9 +102,14 @@ public class ComponentTests
 	{
 		Play.Empty();
 		GameObject ground = new GameObject("ground");
+		ground.AddComponent<BoxCollider>().size = new Vector3(10f, 1f, 10f);
 		ground.AddComponent<GroundTocuh>();
-		Collision collision = new Collision { gameObject = ground, contacts = new[] { new ContactPoint { point = new Vector3(1f, 2f, 3f) } } };
-		Assert.Contains("contact:[(1.0, 2.0, 3.0)]", Play.Log(() => ground.SendMessage("OnCollisionEnter", collision)));
+		GameObject ball = new GameObject("ball");
+		ball.AddComponent<BoxCollider>();
+		ball.transform.position = new Vector3(1f, 1f, 2f);
+		string log = Play.Log(() => Play.Run("enter ground ball"));
+		Assert.Contains("col:ball", log);
+		Assert.Contains("contact:[(1.0, 0.5, 2.0)]", log);
 	}
 
 	[Fact]
@@ -123,6 +130,8 @@ public class ComponentTests
 		sp.survivalMode();
 		Health[] wave = Engine.Objects.Where(o => o.name == "BasicEnemy(Clone)").Skip(1).Select(o => o.GetComponent<Health>()).ToArray();
 		Assert.Equal(3, wave.Length);
+		Engine.Frame();
+		Assert.NotNull(wave[0].GetComponent<BasicEnemyController>().weapon);
 		Assert.Equal(4, sp.currentWaveLevel);
 		sp.survivalMode();
 		Assert.Equal(4, sp.currentWaveLevel);

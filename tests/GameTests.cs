@@ -42,7 +42,7 @@ public class GameTests
 
 		Play.Run("axis 1 0", "frames 9", "axis 0 0");
 		Assert.True(player.position.x > -5.3f);
-		Play.Run("joystick 0 1", "frames 4", "joystick end");
+		Play.Run("joystick 0 1", "frames 4", "joystick 0 0", "frames 2");
 		Assert.True(player.position.z > -2.7f);
 		Play.Run("touch 600 240");
 		Assert.Equal(1, SinglePlayer.numOfFires);
@@ -84,23 +84,37 @@ public class GameTests
 	}
 
 	[Fact]
+	public void ALevelFromTheMenuScoresOnlyItsOwnRound()
+	{
+		Play.Level(1);
+		string win = "enter Finish(Clone) PlayerTank(Clone)";
+		Play.Run(win, "frames 100", "click btnNext", "frames 55", win, "frames 100", "click btnMainMenu");
+		Play.Run("click Play", "click Island", "click 3/Button", "frames 55", win, "frames 100");
+		Assert.Equal(Constants.YILDIZ_DOLU, Play.Get<UISprite>("Star3").spriteName);
+		Assert.Equal("+1391", Play.Text("lblGoldPoint"));
+	}
+
+	[Fact]
 	public void TheEditorPlacesErasesSavesAndLoadsTiles()
 	{
 		Play.Start("level-editor");
 		LevelEditor editor = Play.Get<LevelEditor>("Level Editor");
 		Assert.True(editor.parkingParent.activeSelf);
 		// The third palette click turns the turret three quarters.
-		Play.Run("click Palm", "touch 400 240", "click Wall", "touch 440 240", "click Tir", "touch 360 240", "click Eraser", "touch 400 240");
+		Play.Run("click Bush", "touch 400 240", "click Wall", "touch 440 240", "click Tir", "touch 360 240", "click Eraser", "touch 440 240");
 		Play.Run("click btnSave");
-		string saved = "[{\"x\":4,\"y\":5,\"t\":\"Tir\",\"r\":270},{\"x\":4,\"y\":7,\"t\":\"Wall\"}]";
+		string saved = "[{\"x\":4,\"y\":5,\"t\":\"Tir\",\"r\":270},{\"x\":4,\"y\":6,\"t\":\"Bush\"}]";
 		Assert.Equal(saved, GUIUtility.systemCopyBuffer);
 		Assert.Equal(saved, Play.Text("lblInput"));
 
 		Play.Run("click btnReset");
-		Assert.Null(Play.Find("Wall(Clone)"));
-		Play.Run("type [{\"x\":1,\"y\":2,\"t\":\"Tir\",\"r\":180}]", "click btnLoad");
+		Assert.Null(Play.Find("Bush(Clone)"));
+		string level = "[{\"x\":1,\"y\":2,\"t\":\"Tir\",\"r\":180}]";
+		Play.Run("type " + level, "click btnLoad");
 		Assert.Equal(180f, Play.Find("Tir(Clone)").transform.eulerAngles.y, 2);
 		Assert.Equal("Level loaded.", Engine.textField);
+		Play.Run("click btnSave");
+		Assert.Equal(level, GUIUtility.systemCopyBuffer);
 		Play.Run("type nonsense", "click btnLoad");
 		Assert.Equal("Invalid level data!", Engine.textField);
 		Assert.Equal(Color.red, Play.Get<UILabel>("lblResult").color);

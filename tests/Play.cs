@@ -19,7 +19,6 @@ static class Play
 			registered = true;
 		}
 		Engine.Reset();
-		SinglePlayer.numOfEnemies = SinglePlayer.numOfFires = SinglePlayer.numOfHits = SinglePlayer.numOfDestroyedEnemies = 0;
 	}
 
 	public static void Start(string scene)
@@ -52,7 +51,7 @@ static class Play
 	{
 		Run("click Play", "click Island");
 		Get<NGUIController>("UI Root").LoadLevelClick(n.ToString());
-		Engine.Frames(40);
+		Engine.Frames(55);
 		return Get<SinglePlayer>("UI Root (2D)");
 	}
 
