@@ -91,7 +91,7 @@ namespace UnityEngine
 			frameCount++;
 			Time.unscaledDeltaTime = Time.fixedDeltaTime;
 			Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
-			time += (double)Time.fixedDeltaTime * Time.timeScale;
+			time += Time.deltaTime;
 			Time.time = (float)time;
 			List<Behaviour> live = objects.Where(o => o.live).SelectMany(o => o.components.OfType<Behaviour>()).ToList();
 			foreach (Behaviour b in live) {

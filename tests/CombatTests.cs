@@ -31,10 +31,7 @@ public class CombatTests
 	[Fact]
 	public void ArmourTakesDamageFirstHeartsHealToFullAndAurasStopOnlyOthersBullets()
 	{
-		Play.Start("main-menu-ngui");
-		Session.mInst.saveEntity("11", 1);
-		Session.mInst.SelectedItem1 = "11";
-		Play.Load(1);
+		Play.Level(1, "11");
 		GameObject player = Play.Find("PlayerTank(Clone)");
 		Health health = player.GetComponent<Health>();
 
@@ -128,10 +125,7 @@ public class CombatTests
 	[Fact]
 	public void AnInvisibleTankIsNoTargetForEnemiesMortarsOrTurrets()
 	{
-		Play.Start("main-menu-ngui");
-		Session.mInst.saveEntity("14", 1);
-		Session.mInst.SelectedItem1 = "14";
-		Play.Load(1);
+		Play.Level(1, "14");
 		Play.Find("PlayerTank(Clone)").transform.position = new Vector3(-1f, 0.33f, 1f);
 		Play.Run("enter Radar PlayerTank(Clone)", "frames 12");
 		Assert.Null(Play.Find("PlaneRocket(Clone)"));

@@ -47,6 +47,15 @@ static class Play
 		return Load(n);
 	}
 
+	/// <summary>As Level, with the item owned and in the first item slot.</summary>
+	public static SinglePlayer Level(int n, string item)
+	{
+		Start("main-menu-ngui");
+		Session.mInst.saveEntity(item, 1);
+		Session.mInst.SelectedItem1 = item;
+		return Load(n);
+	}
+
 	public static SinglePlayer Load(int n)
 	{
 		Run("click Play", "click Island");
