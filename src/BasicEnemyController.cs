@@ -47,9 +47,8 @@ public class BasicEnemyController : EnemyController
 			return;
 		}
 		
-		// The ray starts 0.3 above the local position. The enemy therefore does not see its own
-		// base, and this only lines up with world space when the parent has no offset.
-		abovePosition = transform.localPosition;
+		// The ray starts 0.3 above the enemy's position, so the enemy does not see its own base.
+		abovePosition = transform.position;
 		abovePosition.y+=0.3f;
 		Vector3 _vec = target.position-abovePosition;
 		RaycastHit hit;

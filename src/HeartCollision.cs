@@ -23,7 +23,7 @@ public class HeartCollision : MonoBehaviour {
 			}
 			
 			// PlayClipAtPoint is not tied to this object, so the sound outlives the Destroy below.
-			AudioSource.PlayClipAtPoint(source.clip, Vector3.zero);
+			AudioSource.PlayClipAtPoint(source.clip, transform.position);
 
 			Destroy(gameObject);
 		}

@@ -37,9 +37,9 @@ public class LevelEditor : MonoBehaviour {
 	Color solid = new Color(1f, 1f, 1f, 1f);
 	
 	/// <summary>
-	/// All-zero quaternion, used as the spawn rotation for grid cells.
+	/// Identity rotation, used as the spawn rotation for grid cells.
 	/// </summary>
-	Quaternion q = new Quaternion(0, 0, 0, 0);
+	Quaternion q = Quaternion.identity;
 	
 	int col = 1;
 	int row = 1;
@@ -155,9 +155,9 @@ public class LevelEditor : MonoBehaviour {
 				pos.y += go.renderer.bounds.size.y/2;
 				
 				int angle = 0;
-				// A type with no matching TileButton returns null here and the next line throws.
+				// A type with no matching TileButton returns null here and gets no random angle.
 				TileButton tb = getTileButtonByType(target.type);
-				if(tb.randomPos)
+				if(tb!=null && tb.randomPos)
 				{
 					int i = Random.Range(0, 4);
 					angle = 90*i;
@@ -187,6 +187,7 @@ public class LevelEditor : MonoBehaviour {
 	/// </summary>
 	public bool createTile()
 	{
+		resetTiles();
 		Util.DestroyChildren(tilesParent.transform);
 		
 		list.Clear();
@@ -390,9 +391,7 @@ public class LevelEditor : MonoBehaviour {
 		te.SelectAll();
 		te.Copy();
 		lblResult.color = Color.green;
-		// The status message is written into the same text field that Load reads, so loading right
-		// after saving parses this message.
-		stringToEdit = "Saved to clipboard.";
+		lblResult.text = "Saved to clipboard.";
 	}
 	
 	public void btnLoadClick()
@@ -409,19 +408,19 @@ public class LevelEditor : MonoBehaviour {
 			createTilesFromList(tiles);
 			
 			lblResult.color = Color.green;
-			stringToEdit = "Level loaded.";
+			lblResult.text = "Level loaded.";
 		}
 		else
 		{
 			lblResult.color = Color.red;
-			stringToEdit = "Invalid level data!";
+			lblResult.text = "Invalid level data!";
 		}
 	}
 	
 	void OnGUI()
 	{
 		int h = Screen.height-50;
-		// IMGUI field 50 pixels above the bottom edge; it doubles as load input and status output.
+		// IMGUI field 50 pixels above the bottom edge, the load input.
 		stringToEdit = GUI.TextField(new Rect(120, h, 200, 20), stringToEdit);
 	}
 	#endregion

@@ -90,7 +90,7 @@ public class SinglePlayer : MonoBehaviour
 
 	public int currentWaveLevel = 1;
 
-	private Quaternion q = new Quaternion (0f, 0f, 0f, 0f);
+	private Quaternion q = Quaternion.identity;
 
 	/// <summary>
 	/// Pausing sets the time scale to 0 and shows the ad; unpausing sets it back to 1, hides the ad
@@ -335,9 +335,9 @@ public class SinglePlayer : MonoBehaviour
 
 					int rotation = 0;
 					TileButton tb = getTileButtonByType (t.type);
-					// The TileButton lookup returns null for an unknown type, which throws here;
-					// the catch below logs it and skips the remaining tiles.
-					if (tb.randomPos) {
+					// The TileButton lookup returns null for an unknown type, which gets no random
+					// rotation.
+					if (tb != null && tb.randomPos) {
 						
 						int rnd = UnityEngine.Random.Range (0, 4);
 						rotation = 90 * rnd;
@@ -562,12 +562,12 @@ public class SinglePlayer : MonoBehaviour
 		float prevScale = Time.timeScale;
 		int inc = 25;
 		Time.timeScale = 0.0000001f;
-		while (currentScore < score) {
+		while (currentScore < score + inc) {
 			yield return new WaitForSeconds (waitTime * Time.timeScale);
+			currentScore = Mathf.Min (currentScore, score);
 			lblScorePoint.text = currentScore.ToString ();
 
-			// The stars come from the score already shown, and the count stops below the final
-			// score. A score that only just passes a threshold may not earn its star.
+			// The stars come from the score already shown; the last step shows the final score.
 			if (currentScore > three) {
 				star2.spriteName = "yildiz_dolu";
 				star3.spriteName = "yildiz_dolu";

@@ -15,6 +15,8 @@ public class TankController : UnitController
 	
 	public HpGui hpGui;
 	private float currentSpeed = 0f;
+	private float baseCoolDown;
+	private float baseSpeed;
 	
 	public bool showCase;
 	public WeaponController weapon;
@@ -35,6 +37,12 @@ public class TankController : UnitController
 	private float lastHorMov;
 	private float lastVerMov;
 	private bool isTouched = false;
+	
+	void Awake(){
+		// The prefab's values, which each Start below builds on.
+		baseCoolDown = coolDown;
+		baseSpeed = speed;
+	}
 	
 	void OnEnable(){
 
@@ -111,9 +119,9 @@ public class TankController : UnitController
 					hpGui.setArmorEnabled(s.attributeScore.armor>0);
 				}
 			}
+			coolDown = baseCoolDown;
 			if(s.attributeScore.speed > 0){
-				// Each speed point cuts the cooldown by 1/20: speed 4 turns 1.0 into 0.8. Running
-				// Start again cuts it further.
+				// Each speed point cuts the cooldown by 1/20: speed 4 turns 1.0 into 0.8.
 				coolDown -= (coolDown*s.attributeScore.speed)/20;
 			}
 			
@@ -165,6 +173,7 @@ public class TankController : UnitController
 			
 			// Items are cleared once here, then added per slot without clearing, so the four slots
 			// stack.
+			speed = baseSpeed;
 			Util.DestroyChildren(itemHolder);
 			loadItemById(SaveUtil.getString("d"));			
 			loadItemById(SaveUtil.getString("e"));			
@@ -196,7 +205,7 @@ public class TankController : UnitController
 			}else{
 				if("13".Equals(_entity.id)){
 					int _itemLevel = s.getItemLevel(_entity.id);
-					// Adds 0.2 speed per item level, and again on every Start call.
+					// Adds 0.2 speed per item level.
 					speed += _itemLevel * 0.2f;
 				}else if("14".Equals(_entity.id)){
 					 invisEnabled = true;

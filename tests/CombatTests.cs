@@ -90,6 +90,10 @@ public class CombatTests
 		Play.Run("enter Radar PlayerTank(Clone)", "frames 5");
 		Assert.Null(Play.Find("PlaneRocket(Clone)"));
 
+		// Under a moved parent the enemy still looks from where it stands, not past the rock.
+		GameObject holder = new GameObject("holder");
+		holder.transform.position = new Vector3(-4f, 0f, 0f);
+		enemy.transform.parent = holder.transform;
 		player.position = new Vector3(-1f, 0.33f, 1f);
 		Play.Run("frames 12");
 		BulletCollision rocket = Play.Get<BulletCollision>("PlaneRocket(Clone)");

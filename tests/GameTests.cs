@@ -62,9 +62,10 @@ public class GameTests
 		Assert.Equal("Mission Completed", Play.Text("lblTitle"));
 		Assert.True(SinglePlayer.IsGamePaused());
 		Play.Run("frames 60");
+		// 1100 of 1200 is past the three-star mark of 1080, which the count's last step reaches.
 		Assert.Equal("1100", Play.Text("lblScorePoint"));
 		Assert.Equal(Constants.YILDIZ_DOLU, Play.Get<UISprite>("Star2").spriteName);
-		Assert.Equal(Constants.YILDIZ_BOS, Play.Get<UISprite>("Star3").spriteName);
+		Assert.Equal(Constants.YILDIZ_DOLU, Play.Get<UISprite>("Star3").spriteName);
 		Assert.Equal("+1386", Play.Text("lblGoldPoint"));
 		Assert.Equal(1386, SaveUtil.GetGolds());
 
@@ -112,14 +113,15 @@ public class GameTests
 		string level = "[{\"x\":1,\"y\":2,\"t\":\"Tir\",\"r\":180}]";
 		Play.Run("type " + level, "click btnLoad");
 		Assert.Equal(180f, Play.Find("Tir(Clone)").transform.eulerAngles.y, 2);
-		Assert.Equal("Level loaded.", Engine.textField);
+		Assert.Equal("Level loaded.", Play.Text("lblResult"));
 		Play.Run("click btnSave");
 		Assert.Equal(level, GUIUtility.systemCopyBuffer);
 		Play.Run("type nonsense", "click btnLoad");
-		Assert.Equal("Invalid level data!", Engine.textField);
+		Assert.Equal("Invalid level data!", Play.Text("lblResult"));
 		Assert.Equal(Color.red, Play.Get<UILabel>("lblResult").color);
 
 		Play.Run("click btnMap", "scroll 1");
+		Assert.Null(Play.Find("Tir(Clone)"));
 		Assert.True(editor.islandParent.activeSelf);
 		Assert.False(editor.parkingParent.activeSelf);
 		Assert.Equal(35f, Camera.main.fieldOfView, 3);

@@ -94,6 +94,7 @@ public class MenuTests
 		Session s = Session.mInst;
 		s.saveEntity("2", 1);
 		s.saveEntity("10", 1);
+		s.saveEntity("13", 1);
 
 		Play.Run("click Shop", "click b", "click Tesla-3/Row");
 		Assert.Equal("2", SaveUtil.getString("b"));
@@ -105,10 +106,14 @@ public class MenuTests
 		Play.Run("click b", "click Flamer/Row");
 		Assert.Equal("You don't have this item", Play.Text("Popup OK(Clone)/lblMessage"));
 
-		Play.Run("click OK", "key Escape", "click d", "click Attack Speed/Row");
+		Play.Run("click OK", "key Escape", "click f", "click Movement Speed/Row", "click d", "click Attack Speed/Row");
 		Assert.Equal("10", s.SelectedItem1);
 		Assert.Equal("3", Play.Text("lblSPD"));
 		Play.Run("click e", "click Attack Speed/Row");
 		Assert.Equal("", s.SelectedItem2);
+		// Each equip builds the showcase tank again from the prefab's cooldown and speed.
+		TankController tank = Play.Get<TankController>("Showcase Tank");
+		Assert.Equal(1.7f, tank.coolDown, 3);
+		Assert.Equal(3.7f, tank.speed, 3);
 	}
 }
