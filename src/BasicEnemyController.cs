@@ -20,7 +20,7 @@ public class BasicEnemyController : EnemyController
 		Health health  = GetComponent<Health>();
 		if (health != null) {
 			// Health grows with level: level 1 gives 45, level 4 gives 90.
-			health.SetHealth(30 + 15 * gameLevel);
+			health.SetHealth(Constants.BASE_HEALTH + Constants.HEALTH_PER_LEVEL * gameLevel);
 		}	
 		UnityEngine.Object prefab = Resources.Load("Weapons/" + weaponName);
 		if(prefab!=null){
@@ -35,8 +35,8 @@ public class BasicEnemyController : EnemyController
 			weapon.bulletName = bulletName;
 			// Damage adds 5 per level on top of the prefab value. Bullet speed is set outright:
 			// level 3 gives 530.
-			weapon.damage += gameLevel * 5;
-			weapon.bulletSpeed = 500 + gameLevel*10;
+			weapon.damage += gameLevel * Constants.DAMAGE_PER_LEVEL;
+			weapon.bulletSpeed = 500 + gameLevel*Constants.BULLET_SPEED_PER_LEVEL;
 		}
 	}
 	
@@ -75,7 +75,7 @@ public class BasicEnemyController : EnemyController
 					// The tween then springs back to the rest height of 0.8.
 					Quaternion q = Quaternion.AngleAxis(90, Vector3.down);
 					
-					Vector3 vec = headHolder.forward.normalized * 0.2f ;
+					Vector3 vec = headHolder.forward.normalized * Constants.FIRE_RECOIL_RANGE;
 					vec = q * vec;
 					vec.y=0.8f;
 					if(tweenPosition){

@@ -206,7 +206,7 @@ public class NGUIController : MonoBehaviour
 		int _golds = SaveUtil.GetGolds();
 		Debug.Log("name:" +_entity.name+",itemLevel:" +_itemLevel+",price:" +_price);
 		// Level 5 is the cap, so an owned item can be upgraded four times after its purchase.
-		if(_itemLevel<5){
+		if(_itemLevel<Constants.MAX_ENTITY_LEVEL){
 			if(_golds>=_price){
 				Debug.Log("Satin alma islemi yapildi");
 				

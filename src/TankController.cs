@@ -113,8 +113,8 @@ public class TankController : UnitController
 			Health health  = GetComponent<Health>();
 			if (health != null) {
 				// Each health point adds 30 HP (2 gives 160), and each armour point adds 25.
-				health.SetHealth(100 + s.attributeScore.health * 30);
-				health.SetArmor(s.attributeScore.armor * 25);
+				health.SetHealth(Constants.INIT_PLAYER_HEALTH + s.attributeScore.health * Constants.BASE_HEALTH);
+				health.SetArmor(s.attributeScore.armor * Constants.BASE_ARMOR);
 				if (hpGui != null) {
 					hpGui.setArmorEnabled(s.attributeScore.armor>0);
 				}
@@ -147,7 +147,7 @@ public class TankController : UnitController
 					// Showcase tanks put their parts on layer 9 so that a separate camera can
 					// render them.
 					if(showCase)
-						Util.MoveToLayer(instance.transform, 9);
+						Util.MoveToLayer(instance.transform, Constants.NGUI_LAYER);
 				}
 			}
 
@@ -167,7 +167,7 @@ public class TankController : UnitController
 					instance.transform.localScale=Vector3.one;
 					
 					if(showCase)
-						Util.MoveToLayer(instance.transform, 9);
+						Util.MoveToLayer(instance.transform, Constants.NGUI_LAYER);
 				}
 			}
 			
@@ -206,7 +206,7 @@ public class TankController : UnitController
 				if("13".Equals(_entity.id)){
 					int _itemLevel = s.getItemLevel(_entity.id);
 					// Adds 0.2 speed per item level.
-					speed += _itemLevel * 0.2f;
+					speed += _itemLevel * Constants.MOVE_SPEED_PER_LEVEL;
 				}else if("14".Equals(_entity.id)){
 					 invisEnabled = true;
 				}	
@@ -236,7 +236,7 @@ public class TankController : UnitController
 					// height of 0.4.
 					Quaternion q = Quaternion.AngleAxis(90, Vector3.down);
 					
-					Vector3 vec = headHolder.forward.normalized * 0.2f ;
+					Vector3 vec = headHolder.forward.normalized * Constants.FIRE_RECOIL_RANGE;
 					vec = q * vec;
 					vec.y=0.4f;
 					if(tweenPosition){

@@ -57,7 +57,7 @@ public class TurretEnemyController : EnemyController
 		Health health  = GetComponent<Health>();
 	
 		if (health != null) {
-			health.SetHealth(30 + 15 * gameLevel);
+			health.SetHealth(Constants.BASE_HEALTH + Constants.HEALTH_PER_LEVEL * gameLevel);
 		}
 		
 		// Turrets start lowered and cannot fire until goUp completes.
@@ -88,7 +88,7 @@ public class TurretEnemyController : EnemyController
 						BulletCollision bulletCollision = patlayan.GetComponent<BulletCollision>();
 						bulletCollision.initiatorGO = gameObject;
 						// Rocket damage adds 5 per game level to the prefab value.
-						bulletCollision.damage += gameLevel * 5;
+						bulletCollision.damage += gameLevel * Constants.DAMAGE_PER_LEVEL;
 
 				        	// The rocket mesh is turned 90 degrees after spawning. Force is
 				        	// applied along attackSpawn, not along the rotated rocket.
