@@ -56,7 +56,7 @@ public class BasicEnemyController : EnemyController
 		if(Physics.Raycast(abovePosition, _vec, out hit, distance, Util.GetIgnoreLayer())){
 			// With seeThrough set, any hit counts as a clear line. Without it, only a first hit
 			// tagged "Player" does.
-			if(seeThrough || "Player".Equals(hit.transform.tag) ){
+			if(seeThrough || Constants.PLAYER.Equals(hit.transform.tag) ){
 				
 				Vector3 _targetVec = target.position;
 				// Keeps the aim level so the head turns only about the vertical axis.

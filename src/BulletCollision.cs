@@ -32,7 +32,7 @@ public class BulletCollision : MonoBehaviour {
 			return;
 		}
 		
-		if (other.gameObject.tag.Equals("Tank")) {
+		if (other.gameObject.tag.Equals(Constants.TANK)) {
 			// Counts every hit on a Tank-tagged object.
 			SinglePlayer.numOfHits++;
 		}

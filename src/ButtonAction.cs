@@ -7,12 +7,11 @@ public class ButtonAction : MonoBehaviour {
 	
 	void OnClick() {
 			
-		string toFindrootObjectTag = "NGUIController";
 		// A button named "Shop" with no actionName sends "ShopClick" to the controller.
 		string defaultMethodName = string.IsNullOrEmpty(actionName) ? gameObject.name + "Click" : actionName;
 		
 		
-        GameObject rootObject = GameObject.FindGameObjectWithTag(toFindrootObjectTag);
+        GameObject rootObject = GameObject.FindGameObjectWithTag(Constants.NGUIController);
         if (rootObject) {
 			if (string.IsNullOrEmpty(parameter)) {
            		// Only actionName is checked here, so a "LoadLevelClick" button passes its

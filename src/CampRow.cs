@@ -21,7 +21,7 @@ public class CampRow : MonoBehaviour
         {
 
             // The campaign progress is read from the save entry keyed Island.
-            string json = SaveUtil.getString("Island");
+            string json = SaveUtil.getString(Constants.CAMP_ISLAND);
 
             CampaignInfo ci = (CampaignInfo)JsonReader.Deserialize(
                 json, typeof(CampaignInfo));

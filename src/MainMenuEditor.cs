@@ -30,9 +30,9 @@ public class MainMenuEditor : MonoBehaviour
 			Session.mInst.Play("sound-menu");
 		}
 		
-		string sound = PlayerPrefs.GetString("SOUND_STATUS");
+		string sound = PlayerPrefs.GetString(Constants.SOUND_STATUS);
 		// Sound is muted only when the stored status is exactly "0"; a missing key plays sound.
-		AudioListener.volume = "0".Equals(sound)?0:1;
+		AudioListener.volume = Constants.DISABLED.Equals(sound)?0:1;
 		
 		AdUtil.ShowAd();
 	}

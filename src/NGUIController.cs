@@ -211,7 +211,7 @@ public class NGUIController : MonoBehaviour
 				Debug.Log("Satin alma islemi yapildi");
 				
 				// The popup tag is excluded, which leaves the closing popup's colliders unchanged.
-				ActivateAllExcept(true, "Popup");
+				ActivateAllExcept(true, Constants.Popup);
 				
 				_golds-=_price;
 				SaveUtil.SetGolds(_golds);
@@ -277,7 +277,7 @@ public class NGUIController : MonoBehaviour
 			Util.HidePopups();
 			
 			// Only other popups and their tagged colliders stay active while this one is open.
-			ActivateAllExcept(false,"Popup");
+			ActivateAllExcept(false,Constants.Popup);
 			
 			GameObject popupInstance = (GameObject)Instantiate(popupYesNoprefab, Constants.zVector2, Quaternion.identity);
 			popupInstance.transform.parent = centerTransform;
@@ -300,7 +300,7 @@ public class NGUIController : MonoBehaviour
 	public void ShowPopupOK(string key){
 		// Unlike ShowPopupYesNo, this does not hide popups already open, and its key is passed
 		// through localization.
-		ActivateAllExcept(false,"Popup");
+		ActivateAllExcept(false,Constants.Popup);
 		GameObject popupInstance = (GameObject)Instantiate(popupOKprefab, Constants.zVector2, Quaternion.identity);
 		popupInstance.transform.parent = centerTransform;
 		popupInstance.transform.localScale = Vector3.one;
@@ -312,12 +312,12 @@ public class NGUIController : MonoBehaviour
 	
 	public void btnOKClick(){
 		Util.HidePopups();
-		ActivateAllExcept(true,"Popup");
+		ActivateAllExcept(true,Constants.Popup);
 	}
 	
 	public void btnShopNoClick(string param){
 		Util.HidePopups();
-		ActivateAllExcept(true,"Popup");
+		ActivateAllExcept(true,Constants.Popup);
 	}	
 	
 	public void btnShopRowClick(string param){			
@@ -338,19 +338,19 @@ public class NGUIController : MonoBehaviour
 						// The slot button ids "b" to "g" pick weapon, armour or one of four item
 						// slots. The entity type has to match the slot.
 						switch (s.SelectedEntityButtonId) {
-							case "b" : if(_entityType==EntityType.WEAPON){s.SelectedWeapon = _id;}
+							case Constants.SELECTED_WEAPON : if(_entityType==EntityType.WEAPON){s.SelectedWeapon = _id;}
 								break;
-							case "c" : if(_entityType==EntityType.ARMOR){s.SelectedArmor = _id;}
+							case Constants.SELECTED_ARMOR : if(_entityType==EntityType.ARMOR){s.SelectedArmor = _id;}
 								break;
 							// The same item cannot sit in two item slots. If it is already
 							// elsewhere, the click does nothing.
-							case "d" : if(_entityType==EntityType.ITEM && !s.SelectedItem2.Equals(_id) && !s.SelectedItem3.Equals(_id) && !s.SelectedItem4.Equals(_id) ){s.SelectedItem1 = _id;}
+							case Constants.SELECTED_ITEM1 : if(_entityType==EntityType.ITEM && !s.SelectedItem2.Equals(_id) && !s.SelectedItem3.Equals(_id) && !s.SelectedItem4.Equals(_id) ){s.SelectedItem1 = _id;}
 								break;
-							case "e" : if(_entityType==EntityType.ITEM && !s.SelectedItem1.Equals(_id) && !s.SelectedItem3.Equals(_id) && !s.SelectedItem4.Equals(_id) ){s.SelectedItem2 = _id;}
+							case Constants.SELECTED_ITEM2 : if(_entityType==EntityType.ITEM && !s.SelectedItem1.Equals(_id) && !s.SelectedItem3.Equals(_id) && !s.SelectedItem4.Equals(_id) ){s.SelectedItem2 = _id;}
 								break;
-							case "f" : if(_entityType==EntityType.ITEM && !s.SelectedItem1.Equals(_id) && !s.SelectedItem2.Equals(_id) && !s.SelectedItem4.Equals(_id) ){s.SelectedItem3 = _id;}
+							case Constants.SELECTED_ITEM3 : if(_entityType==EntityType.ITEM && !s.SelectedItem1.Equals(_id) && !s.SelectedItem2.Equals(_id) && !s.SelectedItem4.Equals(_id) ){s.SelectedItem3 = _id;}
 								break;
-							case "g" : if(_entityType==EntityType.ITEM && !s.SelectedItem1.Equals(_id) && !s.SelectedItem2.Equals(_id) && !s.SelectedItem3.Equals(_id) ){s.SelectedItem4 = _id;}
+							case Constants.SELECTED_ITEM4 : if(_entityType==EntityType.ITEM && !s.SelectedItem1.Equals(_id) && !s.SelectedItem2.Equals(_id) && !s.SelectedItem3.Equals(_id) ){s.SelectedItem4 = _id;}
 								break;
 	      				}
 	      				// Start is run again by hand to rebuild the tank preview, the shop rows

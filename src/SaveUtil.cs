@@ -112,7 +112,7 @@ public class SaveUtil
 		{
 			string value = JsonWriter.Serialize(map);
 			string value2 = Security.Encrypt(value, session.buttonName);
-			PlayerPrefs.SetString("a", value2);
+			PlayerPrefs.SetString(Constants.PLAYER_ITEMS, value2);
 		}
 	}
 
@@ -125,7 +125,7 @@ public class SaveUtil
 		Session session = Util.GetSession();
 		if (session != null)
 		{
-			string @string = PlayerPrefs.GetString("a");
+			string @string = PlayerPrefs.GetString(Constants.PLAYER_ITEMS);
 			Dictionary<string, int> dictionary;
 			if (!string.IsNullOrEmpty(@string))
 			{
@@ -195,11 +195,11 @@ public class SaveUtil
 	/// </summary>
 	public static string getSelectedWeapon()
 	{
-		string text = getString("b");
+		string text = getString(Constants.SELECTED_WEAPON);
 		if (string.IsNullOrEmpty(text))
 		{
 			text = "1";
-			saveString("b", text);
+			saveString(Constants.SELECTED_WEAPON, text);
 		}
 		return text;
 	}

@@ -49,7 +49,7 @@ public class Session : MonoBehaviour
 			return selectedWeapon;
 		}
 		set{
-			SaveUtil.saveString("b",value);
+			SaveUtil.saveString(Constants.SELECTED_WEAPON,value);
 			selectedWeapon = value;
 		}
 	}
@@ -63,7 +63,7 @@ public class Session : MonoBehaviour
 			return selectedArmor;
 		}
 		set{
-			SaveUtil.saveString("c",value);
+			SaveUtil.saveString(Constants.SELECTED_ARMOR,value);
 			selectedArmor = value;
 		
 			calculateAttributes();
@@ -77,7 +77,7 @@ public class Session : MonoBehaviour
 			return selectedItem1;
 		}
 		set{
-			SaveUtil.saveString("d",value);
+			SaveUtil.saveString(Constants.SELECTED_ITEM1,value);
 			selectedItem1 = value;
 			calculateAttributes();
 		}
@@ -90,7 +90,7 @@ public class Session : MonoBehaviour
 			return selectedItem2;
 		}
 		set{
-			SaveUtil.saveString("e",value);
+			SaveUtil.saveString(Constants.SELECTED_ITEM2,value);
 			selectedItem2 = value;
 					calculateAttributes();
 		}
@@ -103,7 +103,7 @@ public class Session : MonoBehaviour
 			return selectedItem3;
 		}
 		set{
-			SaveUtil.saveString("f",value);
+			SaveUtil.saveString(Constants.SELECTED_ITEM3,value);
 			selectedItem3 = value;
 		calculateAttributes();
 		}
@@ -116,7 +116,7 @@ public class Session : MonoBehaviour
 			return selectedItem4;
 		}
 		set{
-			SaveUtil.saveString("g",value);
+			SaveUtil.saveString(Constants.SELECTED_ITEM4,value);
 			selectedItem4 = value;
 		
 					calculateAttributes();
@@ -423,12 +423,12 @@ public class Session : MonoBehaviour
 		
 		this.playerEntityMap = SaveUtil.getEntityMap ();
 		
-		this.SelectedWeapon = SaveUtil.getString("b");
-		this.SelectedArmor = SaveUtil.getString("c");
-		this.SelectedItem1 = SaveUtil.getString("d");
-		this.SelectedItem2 = SaveUtil.getString("e");
-		this.SelectedItem3 = SaveUtil.getString("f");
-		this.SelectedItem4 = SaveUtil.getString("g");
+		this.SelectedWeapon = SaveUtil.getString(Constants.SELECTED_WEAPON);
+		this.SelectedArmor = SaveUtil.getString(Constants.SELECTED_ARMOR);
+		this.SelectedItem1 = SaveUtil.getString(Constants.SELECTED_ITEM1);
+		this.SelectedItem2 = SaveUtil.getString(Constants.SELECTED_ITEM2);
+		this.SelectedItem3 = SaveUtil.getString(Constants.SELECTED_ITEM3);
+		this.SelectedItem4 = SaveUtil.getString(Constants.SELECTED_ITEM4);
 		
 		//player must have something equipped
 		if (String.IsNullOrEmpty (this.SelectedWeapon)) {

@@ -192,9 +192,9 @@ public class SinglePlayer : MonoBehaviour
 
 		// A stored value of "Right" puts the joystick at the lower right. Any other value,
 		// including none, gives lower left.
-		string currentConfig = SaveUtil.getString ("h");
+		string currentConfig = SaveUtil.getString (Constants.SETTINGS_JOYSTICK_POS);
 		var anchor = EasyJoystick.JoystickAnchor.LowerLeft;
-		if ("Right".Equals (currentConfig)) {
+		if (Constants.POS_RIGHT.Equals (currentConfig)) {
 			anchor = EasyJoystick.JoystickAnchor.LowerRight;
 		}
 		easyJoystick.JoyAnchor = anchor;
@@ -213,10 +213,10 @@ public class SinglePlayer : MonoBehaviour
 
 		Session session = Util.GetSession ();
 		if (session != null) {
-			if ("Island".Equals (session.SelectedCampaign)) {
+			if (Constants.CAMP_ISLAND.Equals (session.SelectedCampaign)) {
 				parkingParent.SetActive (false);
 				groundGO = islandGround;
-			} else if ("Parking Lot".Equals (session.SelectedCampaign)) {
+			} else if (Constants.CAMP_PARKING_LOT.Equals (session.SelectedCampaign)) {
 				islandParent.SetActive (false);
 				groundGO = parkingGround;
 			}
@@ -555,7 +555,7 @@ public class SinglePlayer : MonoBehaviour
 	{
 		int currentScore = 0;
 		if (!playerDead) {
-			star1.spriteName = "yildiz_dolu";
+			star1.spriteName = Constants.YILDIZ_DOLU;
 		}
 		lblGoldPoint.text = "...";
 		
@@ -569,10 +569,10 @@ public class SinglePlayer : MonoBehaviour
 
 			// The stars come from the score already shown; the last step shows the final score.
 			if (currentScore > three) {
-				star2.spriteName = "yildiz_dolu";
-				star3.spriteName = "yildiz_dolu";
+				star2.spriteName = Constants.YILDIZ_DOLU;
+				star3.spriteName = Constants.YILDIZ_DOLU;
 			} else if (currentScore > two) {
-				star2.spriteName = "yildiz_dolu";
+				star2.spriteName = Constants.YILDIZ_DOLU;
 			}
 
 			currentScore += inc;
@@ -582,7 +582,7 @@ public class SinglePlayer : MonoBehaviour
 		if (!playerDead) {
 			Session se = Util.GetSession();
 			// Progress is saved only when the player survived.
-			int stars = "yildiz_dolu".Equals(star3.spriteName) ? 3 : "yildiz_dolu".Equals(star2.spriteName) ? 2 : 1;
+			int stars = Constants.YILDIZ_DOLU.Equals(star3.spriteName) ? 3 : Constants.YILDIZ_DOLU.Equals(star2.spriteName) ? 2 : 1;
 			curTot = SaveUtil.SaveProgress(se.SelectedCampaign, currentLevel, score, stars, maxBonus);
 		}
 		lblScorePoint.text = score.ToString ();
@@ -636,9 +636,9 @@ public class SinglePlayer : MonoBehaviour
 
 		GameObject panel = GameObject.Find ("Panel Middle");
 		if (panel != null) {
-			star1.spriteName = "yildiz_bos";
-			star2.spriteName = "yildiz_bos";
-			star3.spriteName = "yildiz_bos";
+			star1.spriteName = Constants.YILDIZ_BOS;
+			star2.spriteName = Constants.YILDIZ_BOS;
+			star3.spriteName = Constants.YILDIZ_BOS;
 
 			TweenPosition tp = panel.GetComponent<TweenPosition> ();
 			tp.enabled = true;

@@ -151,7 +151,7 @@ public class TankController : UnitController
 				}
 			}
 
-			string ArmorId = SaveUtil.getString("c");
+			string ArmorId = SaveUtil.getString(Constants.SELECTED_ARMOR);
 			if(!string.IsNullOrEmpty(ArmorId)){
 						
 				Entity _entity = s.getEntityById(ArmorId);
@@ -175,10 +175,10 @@ public class TankController : UnitController
 			// stack.
 			speed = baseSpeed;
 			Util.DestroyChildren(itemHolder);
-			loadItemById(SaveUtil.getString("d"));			
-			loadItemById(SaveUtil.getString("e"));			
-			loadItemById(SaveUtil.getString("f"));			
-			loadItemById(SaveUtil.getString("g"));			
+			loadItemById(SaveUtil.getString(Constants.SELECTED_ITEM1));			
+			loadItemById(SaveUtil.getString(Constants.SELECTED_ITEM2));			
+			loadItemById(SaveUtil.getString(Constants.SELECTED_ITEM3));			
+			loadItemById(SaveUtil.getString(Constants.SELECTED_ITEM4));			
 		}
 	}
 	
@@ -187,8 +187,7 @@ public class TankController : UnitController
 			Session s = Util.GetSession();
 			Entity _entity = s.getEntityById(itemId);
 			
-			// Items without a prefab give passive effects instead, and id "13" and "14" are
-			// matched as they stand.
+			// Items without a prefab give passive effects instead, matched by their ids.
 			UnityEngine.Object prefab = Resources.Load("Items/" + _entity.prefabName);
 			if(prefab != null){
 				
@@ -203,11 +202,11 @@ public class TankController : UnitController
 					auraTrigger.initiatorGO = gameObject;
 				}
 			}else{
-				if("13".Equals(_entity.id)){
+				if(Constants.ITEM_MOVE_SPEED.Equals(_entity.id)){
 					int _itemLevel = s.getItemLevel(_entity.id);
 					// Adds 0.2 speed per item level.
 					speed += _itemLevel * Constants.MOVE_SPEED_PER_LEVEL;
-				}else if("14".Equals(_entity.id)){
+				}else if(Constants.ITEM_INVIS.Equals(_entity.id)){
 					 invisEnabled = true;
 				}	
 			}
@@ -262,8 +261,8 @@ public class TankController : UnitController
 	
 	void Update () {
 		if(!SinglePlayer.gameOver){
-			float _x = Input.GetAxis("Horizontal");
-			float _y = Input.GetAxis("Vertical");
+			float _x = Input.GetAxis(Constants.Horizontal);
+			float _y = Input.GetAxis(Constants.Vertical);
 			bool isHit = false; 
 			// Keyboard input wins on each axis, and the joystick fills an axis only where the keys
 			// read zero.

@@ -78,7 +78,7 @@ public class TurretEnemyController : EnemyController
 			
 			if(Physics.Raycast(abovePosition,_vec,out hit,distance,Util.GetIgnoreLayer())){
 				
-				if("Player".Equals(hit.transform.tag)){
+				if(Constants.PLAYER.Equals(hit.transform.tag)){
 					Debug.DrawRay(transform.position, _vec);
 					Quaternion targetRotation = Quaternion.LookRotation(target.position - headHolder.position);
 					headHolder.rotation = targetRotation;

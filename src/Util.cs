@@ -47,7 +47,7 @@ public class Util : MonoBehaviour
 
 	public static void HidePopups()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Popup");
+		GameObject[] array = GameObject.FindGameObjectsWithTag(Constants.Popup);
 		if (array != null)
 		{
 			DestroyGameObjects(array);
@@ -211,7 +211,7 @@ public class Util : MonoBehaviour
 
 	public static void SaveBinary()
 	{
-		string path = Application.persistentDataPath + "/data.dat";
+		string path = Application.persistentDataPath + Path;
 		FileStream fileStream = File.Create(path);
 		BinaryWriter binaryWriter = new BinaryWriter(fileStream);
 		binaryWriter.Write("test");
@@ -221,9 +221,9 @@ public class Util : MonoBehaviour
 
 	public static void LoadBinary()
 	{
-		if (File.Exists(Application.persistentDataPath + "/data.dat"))
+		if (File.Exists(Application.persistentDataPath + Path))
 		{
-			FileStream fileStream = File.Open(Application.persistentDataPath + "/data.dat", FileMode.Open);
+			FileStream fileStream = File.Open(Application.persistentDataPath + Path, FileMode.Open);
 			BinaryReader binaryReader = new BinaryReader(fileStream);
 			string text = binaryReader.ReadString();
 			Debug.Log("s:" + text);

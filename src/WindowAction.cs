@@ -25,7 +25,7 @@ public class WindowAction : MonoBehaviour {
 					session.SelectedCampaign = parameter;
 					UIWindow.Show(showPanel);
 					
-					GameObject[] tagged = GameObject.FindGameObjectsWithTag("LevelGui");
+					GameObject[] tagged = GameObject.FindGameObjectsWithTag(Constants.LevelGui);
 					foreach(GameObject levelGo in tagged ){
 						LevelGui script = levelGo.GetComponent<LevelGui>();
 						if (script) {
