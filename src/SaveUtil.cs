@@ -17,13 +17,13 @@ public class SaveUtil
 		levelInfo.no = currentLevel;
 		levelInfo.po = score;
 		levelInfo.st = stars;
-		string @string = getString(campaign);
+		string json = getString(campaign);
 		CampaignInfo campaignInfo = null;
-		if (!string.IsNullOrEmpty(@string))
+		if (!string.IsNullOrEmpty(json))
 		{
 			try
 			{
-				campaignInfo = (CampaignInfo)JsonReader.Deserialize(@string, typeof(CampaignInfo));
+				campaignInfo = (CampaignInfo)JsonReader.Deserialize(json, typeof(CampaignInfo));
 			}
 			catch
 			{
@@ -32,10 +32,10 @@ public class SaveUtil
 		}
 		// True when the level counts as newly cleared: no saved campaign, no record for this
 		// level, or a record with fewer than one star.
-		bool flag = false;
+		bool firstClear = false;
 		if (campaignInfo == null)
 		{
-			flag = true;
+			firstClear = true;
 			campaignInfo = new CampaignInfo();
 		}
 		else
@@ -45,40 +45,35 @@ public class SaveUtil
 			{
 				if (level.st < 1)
 				{
-					flag = true;
+					firstClear = true;
 				}
 			}
 			else
 			{
-				flag = true;
+				firstClear = true;
 			}
 		}
 		// Score ratio; with maxBonus zero this becomes infinity or NaN before the cast below.
-		float num = (float)score * 1f / (float)maxBonus;
+		float scoreRatio = (float)score / maxBonus;
 		// Tier grows by one every eight levels: levels 1-8 give 1, level 9 gives 2.
-		int num2 = (int)Mathf.Ceil((float)currentLevel / 8f);
+		int tier = (int)Mathf.Ceil(currentLevel / 8f);
 		// Example: first clear of level 9 with score 50 of 100 gives 1000*2 + ceil(0.5*421*2) =
 		// 2421; a replay gives only 421.
-		int num3 = 1000 * ((!flag) ? 0 : num2) + (int)Mathf.Ceil(num * 421f * (float)num2);
+		int award = 1000 * (firstClear ? tier : 0) + (int)Mathf.Ceil(scoreRatio * 421f * tier);
 		Session session = Util.GetSession();
 		if (session != null)
 		{
 			// An unreadable or missing total parses to 0, so the award then becomes the whole
 			// balance.
-			string s = PlayerPrefs.GetString("k");
-			string s2 = Security.Decrypt(s, session.buttonName);
-			int num4 = Util.ToInt(s2);
-			int num5 = num4 + num3;
-			string s3 = Security.Encrypt(num5.ToString(), session.buttonName);
-			PlayerPrefs.SetString("k", s3);
+			int golds = Util.ToInt(Security.Decrypt(PlayerPrefs.GetString("k"), session.buttonName));
+			PlayerPrefs.SetString("k", Security.Encrypt((golds + award).ToString(), session.buttonName));
 		}
 		campaignInfo.name = campaign;
 		// The new record is added even for a replay; AddLevelInfo decides how it merges with an
 		// existing one.
 		campaignInfo.AddLevelInfo(levelInfo);
-		string s4 = JsonWriter.Serialize(campaignInfo);
-		saveString(campaign, s4);
-		return num3;
+		saveString(campaign, JsonWriter.Serialize(campaignInfo));
+		return award;
 	}
 
 	public static int GetGolds()
@@ -86,10 +81,7 @@ public class SaveUtil
 		Session session = Util.GetSession();
 		if (session != null)
 		{
-			string s = PlayerPrefs.GetString("k");
-			string s2 = Security.Decrypt(s, session.buttonName);
-			int num = Util.ToInt(s2);
-			return num;
+			return Util.ToInt(Security.Decrypt(PlayerPrefs.GetString("k"), session.buttonName));
 		}
 		return 0;
 	}
@@ -100,8 +92,7 @@ public class SaveUtil
 		if (session != null)
 		{
 			Debug.Log("SetGolds:" + total);
-			string s = Security.Encrypt(total.ToString(), session.buttonName);
-			PlayerPrefs.SetString("k", s);
+			PlayerPrefs.SetString("k", Security.Encrypt(total.ToString(), session.buttonName));
 		}
 	}
 
@@ -110,9 +101,7 @@ public class SaveUtil
 		Session session = Util.GetSession();
 		if (session != null)
 		{
-			string value = JsonWriter.Serialize(map);
-			string value2 = Security.Encrypt(value, session.buttonName);
-			PlayerPrefs.SetString(Constants.PLAYER_ITEMS, value2);
+			PlayerPrefs.SetString(Constants.PLAYER_ITEMS, Security.Encrypt(JsonWriter.Serialize(map), session.buttonName));
 		}
 	}
 
@@ -125,45 +114,44 @@ public class SaveUtil
 		Session session = Util.GetSession();
 		if (session != null)
 		{
-			string @string = PlayerPrefs.GetString(Constants.PLAYER_ITEMS);
-			Dictionary<string, int> dictionary;
-			if (!string.IsNullOrEmpty(@string))
+			string stored = PlayerPrefs.GetString(Constants.PLAYER_ITEMS);
+			Dictionary<string, int> map;
+			if (!string.IsNullOrEmpty(stored))
 			{
 				try
 				{
-					string s = Security.Decrypt(@string, session.buttonName);
-					dictionary = (Dictionary<string, int>)JsonReader.Deserialize(s, typeof(Dictionary<string, int>));
-					if (dictionary == null)
+					map = (Dictionary<string, int>)JsonReader.Deserialize(Security.Decrypt(stored, session.buttonName), typeof(Dictionary<string, int>));
+					if (map == null)
 					{
-						dictionary = new Dictionary<string, int>();
+						map = new Dictionary<string, int>();
 					}
-					if (dictionary.Count == 0)
+					if (map.Count == 0)
 					{
-						dictionary.Add("1", 1);
+						map.Add("1", 1);
 						Debug.Log("1 added");
-						saveEntityMap(dictionary);
+						saveEntityMap(map);
 					}
-					return dictionary;
+					return map;
 				}
 				catch
 				{
-					dictionary = new Dictionary<string, int>();
-					if (dictionary.Count == 0)
+					map = new Dictionary<string, int>();
+					if (map.Count == 0)
 					{
-						dictionary.Add("1", 1);
+						map.Add("1", 1);
 						Debug.Log("1.1 added");
-						saveEntityMap(dictionary);
+						saveEntityMap(map);
 					}
 				}
 			}
 			else
 			{
-				dictionary = new Dictionary<string, int>();
-				dictionary.Add("1", 1);
-				Debug.Log("1.2 added," + dictionary.Count);
-				saveEntityMap(dictionary);
+				map = new Dictionary<string, int>();
+				map.Add("1", 1);
+				Debug.Log("1.2 added," + map.Count);
+				saveEntityMap(map);
 			}
-			return dictionary;
+			return map;
 		}
 		return null;
 	}
@@ -173,8 +161,7 @@ public class SaveUtil
 		Session session = Util.GetSession();
 		if (session != null)
 		{
-			string value2 = Security.Encrypt(value, session.buttonName);
-			PlayerPrefs.SetString(key, value2);
+			PlayerPrefs.SetString(key, Security.Encrypt(value, session.buttonName));
 		}
 	}
 
@@ -183,9 +170,7 @@ public class SaveUtil
 		Session session = Util.GetSession();
 		if (session != null)
 		{
-			string @string = PlayerPrefs.GetString(key);
-			string s = Security.Decrypt(@string, session.buttonName);
-			return s;
+			return Security.Decrypt(PlayerPrefs.GetString(key), session.buttonName);
 		}
 		return string.Empty;
 	}
@@ -195,12 +180,12 @@ public class SaveUtil
 	/// </summary>
 	public static string getSelectedWeapon()
 	{
-		string text = getString(Constants.SELECTED_WEAPON);
-		if (string.IsNullOrEmpty(text))
+		string weaponId = getString(Constants.SELECTED_WEAPON);
+		if (string.IsNullOrEmpty(weaponId))
 		{
-			text = "1";
-			saveString(Constants.SELECTED_WEAPON, text);
+			weaponId = "1";
+			saveString(Constants.SELECTED_WEAPON, weaponId);
 		}
-		return text;
+		return weaponId;
 	}
 }

@@ -26,31 +26,27 @@ public class Util : MonoBehaviour
 
 	public static void SetResultLabel(string val)
 	{
-		GameObject gameObject = GameObject.Find("lblResultbtn");
-		if (gameObject != null)
+		GameObject labelObject = GameObject.Find("lblResultbtn");
+		if (labelObject != null)
 		{
-			UILabel component = gameObject.GetComponent<UILabel>();
-			component.text += val;
+			labelObject.GetComponent<UILabel>().text += val;
 		}
 	}
 
 	public static void SetGoldLabels(string val)
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("GoldBar");
-		GameObject[] array2 = array;
-		foreach (GameObject gameObject in array2)
+		foreach (GameObject goldBar in GameObject.FindGameObjectsWithTag("GoldBar"))
 		{
-			GoldBar component = gameObject.GetComponent<GoldBar>();
-			component.lblGold.text = val;
+			goldBar.GetComponent<GoldBar>().lblGold.text = val;
 		}
 	}
 
 	public static void HidePopups()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag(Constants.Popup);
-		if (array != null)
+		GameObject[] popups = GameObject.FindGameObjectsWithTag(Constants.Popup);
+		if (popups != null)
 		{
-			DestroyGameObjects(array);
+			DestroyGameObjects(popups);
 		}
 	}
 
@@ -97,37 +93,36 @@ public class Util : MonoBehaviour
 		{
 			return null;
 		}
-		List<Tile> list = null;
-		List<object> list2 = null;
+		List<Tile> tiles = null;
+		List<object> entries = null;
 		try
 		{
-			list2 = (List<object>)MiniJSON.Json.Deserialize(s);
+			entries = (List<object>)MiniJSON.Json.Deserialize(s);
 		}
 		catch
 		{
 			return null;
 		}
-		if (list2 != null)
+		if (entries != null)
 		{
-			list = new List<Tile>();
+			tiles = new List<Tile>();
 			// The foreach casts each element, so a non-object entry throws rather than being
 			// skipped by the check below.
-			foreach (Dictionary<string, object> item in list2)
+			foreach (Dictionary<string, object> item in entries)
 			{
 				Tile tile = new Tile();
 				if (item is Dictionary<string, object>)
 				{
-					Dictionary<string, object> dictionary = item;
 					try
 					{
-						tile.x = ToInt(dictionary["x"].ToString());
-						tile.y = ToInt(dictionary["y"].ToString());
-						tile.type = dictionary["t"].ToString();
-						if (dictionary.ContainsKey("r"))
+						tile.x = ToInt(item["x"].ToString());
+						tile.y = ToInt(item["y"].ToString());
+						tile.type = item["t"].ToString();
+						if (item.ContainsKey("r"))
 						{
-							tile.r = ToInt(dictionary["r"].ToString());
+							tile.r = ToInt(item["r"].ToString());
 						}
-						list.Add(tile);
+						tiles.Add(tile);
 					}
 					catch
 					{
@@ -135,7 +130,7 @@ public class Util : MonoBehaviour
 				}
 			}
 		}
-		return list;
+		return tiles;
 	}
 
 	/// <summary>
@@ -165,8 +160,8 @@ public class Util : MonoBehaviour
 			}
 			else
 			{
-				string text2;
-				for (text2 = null; (text2 = stringReader.ReadLine()) != null; text += text2)
+				string line;
+				for (line = null; (line = stringReader.ReadLine()) != null; text += line)
 				{
 				}
 			}
@@ -202,8 +197,7 @@ public class Util : MonoBehaviour
 
 	public static void DestroyGameObjects(GameObject[] array)
 	{
-		GameObject[] array2 = array;
-		foreach (GameObject obj in array2)
+		foreach (GameObject obj in array)
 		{
 			Object.Destroy(obj);
 		}
