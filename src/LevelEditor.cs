@@ -341,10 +341,10 @@ public class LevelEditor : MonoBehaviour {
 		Camera.main.transform.position = pos;
 	}
 	
-	public void changeCameraZ(float x)
+	public void changeCameraZ(float z)
 	{
 		Vector3 pos = Camera.main.transform.position;
-		pos.z = x;
+		pos.z = z;
 		Camera.main.transform.position = pos;
 	}
 	

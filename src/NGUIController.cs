@@ -222,9 +222,9 @@ public class NGUIController : MonoBehaviour
 				Util.SetGoldLabels(_golds.ToString());
 				
 				GameObject[] shopRows = GameObject.FindGameObjectsWithTag("ShopRow");
-				foreach( GameObject objectt in shopRows)
+				foreach( GameObject shopRowObject in shopRows)
 				{
-			  		ShopRow shopRow = objectt.GetComponent<ShopRow>();
+			  		ShopRow shopRow = shopRowObject.GetComponent<ShopRow>();
 			  		if(shopRow!=null){
 						// A row parameter is "id,type", and only the id is compared.
 						string[] result = shopRow.btnRowAction.parameter.Split(',');

@@ -81,14 +81,14 @@ public class RadarController : MonoBehaviour {
 			bool isHit = Physics.Raycast(abovePosition, bulletDir, out hit, 100.0f, Util.GetIgnoreLayer());
 			if (isHit && Constants.BULLET.Equals(hit.transform.tag)) {
 				Transform bulletTransform = other.gameObject.transform;
-				Vector3 playerPos = transform.parent.transform.position;
-				playerPos.y = 0.5f;
+				Vector3 enemyPos = transform.parent.position;
+				enemyPos.y = 0.5f;
 				
 				// Ray normalizes its direction, so GetPoint(2) lies 2 units along the bullet's
 				// path from the parent. Parent at origin, bullet facing +z at z=-5: forward point
 				// z=2 (dist 7), back z=-2 (dist 3), so it goes forward.
-				Ray forwardRay = new Ray(playerPos, bulletTransform.forward.normalized * 20);
-				Ray backwardRay = new Ray(playerPos, (-bulletTransform.forward).normalized * 20);
+				Ray forwardRay = new Ray(enemyPos, bulletTransform.forward.normalized * 20);
+				Ray backwardRay = new Ray(enemyPos, (-bulletTransform.forward).normalized * 20);
 				Vector3 forwardPoint = forwardRay.GetPoint(2.0f);
 				Vector3 backPoint = backwardRay.GetPoint(2.0f);
 				

@@ -601,7 +601,7 @@ public class SinglePlayer : MonoBehaviour
 	/// </summary>
 	public void calculateScore (bool playerDead)
 	{
-		int dead = playerDead ? 0 : 1;
+		int alive = playerDead ? 0 : 1;
 		float hitRat = numOfFires > 0 ? numOfHits * 1.0f / numOfFires : 0;
 
 		int levelRat = 100;
@@ -617,7 +617,7 @@ public class SinglePlayer : MonoBehaviour
 			}
 		}
 
-		int level_score = currentLevel * dead * levelRat;
+		int level_score = currentLevel * alive * levelRat;
 		int hit_score = Mathf.RoundToInt (hitRat * hitRatRat);
 		int enemy_score = numOfDestroyedEnemies * enemiesRat;
 		int health_score = Mathf.RoundToInt (healthRatio * healthRat);

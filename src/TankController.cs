@@ -74,9 +74,9 @@ public class TankController : UnitController
 		float axisy = move.joystickAxis.y;
 		// Scales the axis to unit length so that a partial push still moves at full speed. A zero
 		// axis would divide by zero.
-		float divident = Mathf.Sqrt(Mathf.Pow(axisx,2) + Mathf.Pow(axisy,2));
-		float normalizedX = axisx / divident;
-		float normalizedY = axisy / divident;
+		float magnitude = Mathf.Sqrt(Mathf.Pow(axisx,2) + Mathf.Pow(axisy,2));
+		float normalizedX = axisx / magnitude;
+		float normalizedY = axisy / magnitude;
 		joystickAxis=new Vector2(normalizedX,normalizedY);
 		isTouched = true;
 	}
@@ -221,10 +221,10 @@ public class TankController : UnitController
 			   	// A ground plane at tank height turns the screen tap into a world aim point.
 			   	Plane plane = new Plane(Vector3.up, transform.position);
 				Vector3 _posWithZ = new Vector3(pos.x,pos.y,0f);
-				Ray distanceToPlane = Camera.main.ScreenPointToRay(_posWithZ);
+				Ray ray = Camera.main.ScreenPointToRay(_posWithZ);
 				float depth = 0;
-				if (plane.Raycast(distanceToPlane, out depth)) {
-					Vector3 _targetVec = distanceToPlane.GetPoint(depth);
+				if (plane.Raycast(ray, out depth)) {
+					Vector3 _targetVec = ray.GetPoint(depth);
 					_targetVec.y = headHolder.position.y;
 					Quaternion targetRotation = Quaternion.LookRotation(_targetVec - headHolder.position);
 					headHolder.rotation = targetRotation;
@@ -263,11 +263,11 @@ public class TankController : UnitController
 		if(!SinglePlayer.gameOver){
 			float _x = Input.GetAxis(Constants.Horizontal);
 			float _y = Input.GetAxis(Constants.Vertical);
-			bool isHit = false; 
+			bool isKeyPressed = false; 
 			// Keyboard input wins on each axis, and the joystick fills an axis only where the keys
 			// read zero.
 			if(_x!=0 || _y!=0){
-				isHit = true;
+				isKeyPressed = true;
 			}
 			
 			if(_x==0){
@@ -277,7 +277,7 @@ public class TankController : UnitController
 				_y = joystickAxis.y;	
 			}
 			
-			if(isTouched || isHit){
+			if(isTouched || isKeyPressed){
 				lastHorMov = _x;
 				lastVerMov = _y;
 			}else{
@@ -291,8 +291,8 @@ public class TankController : UnitController
 			Vector3 v = new Vector3(lastHorMov,0,lastVerMov);
 			// LookRotation needs a non-zero vector, so the body only turns while it is moving.
 			if(v!=Vector3.zero){
-				Quaternion startRotation = Quaternion.LookRotation(v);
-				bodyHolder.rotation = Quaternion.Slerp (bodyHolder.rotation,startRotation ,Time.deltaTime *16);
+				Quaternion targetRotation = Quaternion.LookRotation(v);
+				bodyHolder.rotation = Quaternion.Slerp (bodyHolder.rotation,targetRotation ,Time.deltaTime *16);
 			}
 
 			updateTimer();
