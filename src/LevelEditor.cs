@@ -99,7 +99,7 @@ public class LevelEditor : MonoBehaviour {
 	/// </summary>
 	public string saveLevel()
 	{
-		List<Dictionary<string, object>> list1 = new List<Dictionary<string, object>>();
+		List<Dictionary<string, object>> savedTiles = new List<Dictionary<string, object>>();
 		
 		foreach(GameObject go in list)
 		{
@@ -107,12 +107,11 @@ public class LevelEditor : MonoBehaviour {
 			
 			if(info.tile.type!=null && info.tile.type.Length>0)
 			{
-				list1.Add(info.tile.ToDictionary());
+				savedTiles.Add(info.tile.ToDictionary());
 			}
 		}
 		
-		string serialized = Json.Serialize(list1);
-		return serialized;
+		return Json.Serialize(savedTiles);
 	}
 	
 	public void setLayetVisibility(bool visible)

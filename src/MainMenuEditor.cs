@@ -45,7 +45,7 @@ public class MainMenuEditor : MonoBehaviour
 		// Score counts up in steps of 50; a score below 50 gives zero iterations and a division by
 		// zero below, which yields infinity for floats.
 		int totalIteration = score/inc;
-		float iterationTime = 2e-05f/(float)totalIteration;
+		float iterationTime = 2e-05f/totalIteration;
 		Debug.Log("Time.deltaTime:" + Time.deltaTime + ",totaliteratin:" + totalIteration + ",iterationtime:" + iterationTime);
 		// Nearly freezes game time while counting; the previous scale is restored only if the loop
 		// finishes.

@@ -71,7 +71,6 @@ public class NGUIController : MonoBehaviour
 	
 	IEnumerator LoadALevel(string levelName){
 		async = Application.LoadLevelAsync(levelName);
-		float val = async.progress * 100f;
 		
 		yield return async;
 	}

@@ -25,11 +25,6 @@ public class Projectile : MonoBehaviour {
 			loc.y += 2;
 			GameObject bullet = (GameObject)Instantiate (p, loc, Quaternion.identity);
 
-			Vector3 forVec = (target.transform.position - this.transform.position).normalized;
-
-			Quaternion rotate = Quaternion.Euler (0, 0, 60);
-			Vector3 thrustVector = rotate * forVec;
-
 			calculateProjectile(bullet.rigidbody);
 		}
 	}

@@ -260,7 +260,7 @@ public class SinglePlayer : MonoBehaviour
 				// The spawn point is offset by whole units from the ground's minimum corner, so
 				// positions fall on the grid.
 				Vector3 loc = new Vector3 (xPos + rndX, yPos, zPos + rndY);
-				GameObject fo = (GameObject)Instantiate (Resources.Load ("Tank/BasicEnemy"), loc, Quaternion.identity);
+				Instantiate (Resources.Load ("Tank/BasicEnemy"), loc, Quaternion.identity);
 				currentEnemyCount++;
 			}
 
@@ -530,7 +530,7 @@ public class SinglePlayer : MonoBehaviour
 		float xPos = (groundGO.transform.position.x - groundGO.renderer.bounds.size.x / 2f);
 		float zPos = (groundGO.transform.position.z - groundGO.renderer.bounds.size.z / 2f);
 		Vector3 loc = new Vector3 (xPos + x, yPos, zPos + y);
-		GameObject fo = (GameObject)Instantiate (Resources.Load ("Tank/PlayerTank"), loc, Quaternion.identity);
+		Instantiate (Resources.Load ("Tank/PlayerTank"), loc, Quaternion.identity);
 	}
 
 	public void doGameOver ()
